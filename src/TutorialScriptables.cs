@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TutorialScriptables : MonoBehaviour 
+{
+    public virtual void TriggerTutorialAction(int tutorialIndex) { }
+}
