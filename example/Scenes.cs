@@ -1,0 +1,17 @@
+// The stand-in scenes and prefabs: only the objects and fields the scripts look up or are handed,
+// with blank placeholders where art would be.
+namespace Example
+{
+    public static partial class Scenes
+    {
+        public static void Register()
+        {
+            RegisterMenuScenes();
+            RegisterLevelScenes();
+        }
+
+        static partial void RegisterMenuScenes();
+
+        static partial void RegisterLevelScenes();
+    }
+}

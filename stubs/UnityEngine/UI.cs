@@ -1,0 +1,391 @@
+// Stand-in for the Unity engine's UI: events and listeners, the event system's handlers, and the
+// Graphic, Text, Image, Selectable, Button, Toggle, Slider, Dropdown and ScrollRect components.
+// Nothing is drawn; the host clicks, hovers and sets them through their handlers.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        private List<UnityAction> m_calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            m_calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            m_calls.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            m_calls.Clear();
+        }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in m_calls.ToArray())
+            {
+                call();
+            }
+        }
+    }
+
+    public class UnityEvent<T0>
+    {
+        private List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call)
+        {
+            m_calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            m_calls.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            m_calls.Clear();
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in m_calls.ToArray())
+            {
+                call(arg0);
+            }
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface ISelectHandler : IEventSystemHandler
+    {
+        void OnSelect(BaseEventData eventData);
+    }
+
+    public interface IPointerEnterHandler : IEventSystemHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake()
+        {
+        }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        private static GameObject s_selected;
+
+        public static EventSystem current
+        {
+            get { return FindObjectOfType<EventSystem>(); }
+        }
+
+        public static GameObject selectedObject
+        {
+            get { return s_selected; }
+            internal set { s_selected = value; }
+        }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        private Color m_color = Color.white;
+
+        public Color color
+        {
+            get { return m_color; }
+            set { m_color = value; }
+        }
+    }
+
+    public class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Text : MaskableGraphic
+    {
+        private string m_text = string.Empty;
+
+        public string text
+        {
+            get { return m_text; }
+            set { m_text = value; }
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        private float m_fillAmount = 1f;
+
+        public float fillAmount
+        {
+            get { return m_fillAmount; }
+            set { m_fillAmount = Mathf.Clamp01(value); }
+        }
+    }
+
+    public class Selectable : UIBehaviour, IPointerEnterHandler, ISelectHandler
+    {
+        private bool m_interactable = true;
+
+        public bool interactable
+        {
+            get { return m_interactable; }
+            set { m_interactable = value; }
+        }
+
+        public bool IsInteractable()
+        {
+            return m_interactable;
+        }
+
+        public virtual void Select()
+        {
+            EventSystem.selectedObject = gameObject;
+            OnSelect(new BaseEventData(EventSystem.current));
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnSelect(BaseEventData eventData)
+        {
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && IsInteractable())
+            {
+                m_OnClick.Invoke();
+            }
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        private bool m_IsOn;
+        private ToggleEvent m_onValueChanged = new ToggleEvent();
+
+        public ToggleEvent onValueChanged
+        {
+            get { return m_onValueChanged; }
+            set { m_onValueChanged = value; }
+        }
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn != value)
+                {
+                    m_IsOn = value;
+                    m_onValueChanged.Invoke(value);
+                }
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && IsInteractable())
+            {
+                isOn = !isOn;
+            }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        private float m_MinValue;
+        private float m_MaxValue = 1f;
+        private float m_Value;
+        private SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public SliderEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
+        }
+
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set { m_MaxValue = value; }
+        }
+
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float clamped = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                if (m_Value != clamped)
+                {
+                    m_Value = clamped;
+                    m_OnValueChanged.Invoke(clamped);
+                }
+            }
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            private string m_Text;
+
+            public OptionData()
+            {
+            }
+
+            public OptionData(string text)
+            {
+                m_Text = text;
+            }
+
+            public string text
+            {
+                get { return m_Text; }
+                set { m_Text = value; }
+            }
+        }
+
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        private Text m_CaptionText;
+        private List<OptionData> m_Options = new List<OptionData>();
+        private int m_Value;
+        private DropdownEvent m_OnValueChanged = new DropdownEvent();
+
+        public Text captionText
+        {
+            get { return m_CaptionText; }
+            set { m_CaptionText = value; }
+        }
+
+        public List<OptionData> options
+        {
+            get { return m_Options; }
+            set
+            {
+                m_Options = value;
+                RefreshShownValue();
+            }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
+        }
+
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                int clamped = m_Options.Count == 0 ? 0 : Mathf.Clamp(value, 0, m_Options.Count - 1);
+                if (m_Value != clamped)
+                {
+                    m_Value = clamped;
+                    RefreshShownValue();
+                    m_OnValueChanged.Invoke(clamped);
+                }
+            }
+        }
+
+        public void RefreshShownValue()
+        {
+            if (m_CaptionText != null)
+            {
+                m_CaptionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text : string.Empty;
+            }
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        private RectTransform m_Content;
+
+        public RectTransform content
+        {
+            get { return m_Content; }
+            set { m_Content = value; }
+        }
+    }
+}
