@@ -6,6 +6,7 @@ namespace Example
     {
         public static void Register()
         {
+            RegisterInitScenes();
             RegisterMenuScenes();
             RegisterLevelScenes();
         }
