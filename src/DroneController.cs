@@ -91,6 +91,7 @@ public class DroneController : MonoBehaviour
         {
             if (m_isActive)
             {
+                MakeIdleNoises();
                 if (LevelManager.instance.currentLevel != "R1L1")
                 {
                     WatchPlayer();
@@ -243,6 +244,7 @@ public class DroneController : MonoBehaviour
             transform.position, Quaternion.identity) as AudioSource;
         newSound.PlayOneShot(m_sounds.droneWaypoint);
         m_currentWaypoint.GetComponent<PlayerBulletController>().ReturnToPlayer();
+        LevelManager.instance.waypointList.Remove(m_currentWaypoint.gameObject);
     }
 
     void PrepareForDocking(PortController port)
