@@ -163,7 +163,13 @@ namespace Example
                 s_out.WriteLine("no active button named " + name);
                 return;
             }
-            Engine.Run(() => selectable.OnPointerEnter(new PointerEventData(EventSystem.current)));
+            Engine.Run(() =>
+            {
+                foreach (IPointerEnterHandler handler in selectable.GetComponents<IPointerEnterHandler>())
+                {
+                    handler.OnPointerEnter(new PointerEventData(EventSystem.current));
+                }
+            });
         }
 
         private static void SetValue(string name, string value)
@@ -271,7 +277,12 @@ namespace Example
             Dropdown dropdown = component as Dropdown;
             if (dropdown != null)
             {
-                return " value=" + dropdown.value;
+                return " value=" + dropdown.value + " of " + string.Join(" | ", dropdown.options.ConvertAll(option => option.text));
+            }
+            Animator animator = component as Animator;
+            if (animator != null && animator.currentState.Length > 0)
+            {
+                return " state=" + animator.currentState;
             }
             Selectable selectable = component as Selectable;
             if (selectable != null && !selectable.interactable)

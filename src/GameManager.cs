@@ -52,6 +52,11 @@ public class GameManager : MonoBehaviour
         LoadPreviousGame();
     }
 
+    private void Start()
+    {
+        InitializePlayerSettings();
+    }
+
     private void Update()
     {
         // Reapplied every frame, so other code that changes the cursor is overridden by

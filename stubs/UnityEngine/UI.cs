@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's UI: events and listeners, the event system's handlers, and the
-// Graphic, Text, Image, Selectable, Button, Toggle, Slider, Dropdown and ScrollRect components.
-// Nothing is drawn; the host clicks, hovers and sets them through their handlers.
+// Graphic, Text, Image, Selectable, Button, Toggle, Slider, Dropdown, ScrollRect and EventTrigger
+// components. Nothing is drawn; the host clicks, hovers and sets them through their handlers.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -110,6 +110,38 @@ namespace UnityEngine.EventSystems
         {
             get { return s_selected; }
             internal set { s_selected = value; }
+        }
+    }
+
+    public enum EventTriggerType
+    {
+        PointerEnter = 0
+    }
+
+    /// <summary>Calls its entries' callbacks for the pointer events it is sent.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler
+    {
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+            foreach (Entry entry in triggers)
+            {
+                if (entry.eventID == EventTriggerType.PointerEnter)
+                {
+                    entry.callback.Invoke(eventData);
+                }
+            }
         }
     }
 
