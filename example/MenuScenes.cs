@@ -26,7 +26,6 @@ namespace Example
         {
             new GameObject("Movie Plane Transform");
             GameObject canvas = UI("Main Menu", null);
-            canvas.AddComponent<Canvas>();
             MainMenu menu = canvas.AddComponent<MainMenu>();
             Engine.SetField(canvas.AddComponent<AttractLoopTimer>(), "m_videoObject", movie);
             object menuAudio = Engine.GetField(menu, "m_menuAudio");
