@@ -233,6 +233,10 @@ namespace Example
             text.AppendLine("time scale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
             text.AppendLine("cursor: " + Cursor.lockState + (Cursor.visible ? ", shown" : ", hidden"));
             text.AppendLine("resolution: " + Screen.currentResolution + (Screen.fullScreen ? ", fullscreen" : ", windowed"));
+            if (RenderSettings.fog)
+            {
+                text.AppendLine("fog: " + RenderSettings.fogMode + ", colour " + RenderSettings.fogColor + ", density " + RenderSettings.fogDensity.ToString(CultureInfo.InvariantCulture));
+            }
             if (Audio.mixer != null)
             {
                 List<string> volumes = new List<string>();
@@ -249,6 +253,31 @@ namespace Example
 
         private static string Describe(Component component)
         {
+            Behaviour behaviour = component as Behaviour;
+            if (behaviour != null && !behaviour.enabled)
+            {
+                return " " + component.GetType().Name + " off";
+            }
+            LineRenderer line = component as LineRenderer;
+            if (line != null)
+            {
+                List<string> points = new List<string>();
+                for (int i = 0; i < line.positionCount; i++)
+                {
+                    points.Add(line.GetPosition(i).ToString());
+                }
+                return " line=" + string.Join(" ", points);
+            }
+            Renderer renderer = component as Renderer;
+            if (renderer is MeshRenderer && renderer.sharedMaterial != null)
+            {
+                return " material=" + renderer.sharedMaterial.name + (renderer.enabled ? string.Empty : " (hidden)");
+            }
+            Animation animation = component as Animation;
+            if (animation != null && animation.isPlaying)
+            {
+                return " animation=" + animation.clip.name + (animation.playedSpeed < 0f ? " backwards" : string.Empty);
+            }
             Text label = component as Text;
             if (label != null && label.enabled && label.text.Length > 0)
             {

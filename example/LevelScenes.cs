@@ -92,6 +92,7 @@ namespace Example
             Engine.RegisterScene("Hall", BuildHall);
             Engine.RegisterScene("R1L1", () => BuildLevel(R1L1()));
             Engine.RegisterScene("R1L2", () => BuildLevel(R1L2()));
+            Engine.RegisterScene("R1L3", () => BuildLevel(R1L3()));
         }
 
         /// <summary>The first level: meet the drone, send it into a port, then round a wall by a
@@ -221,6 +222,7 @@ namespace Example
             Engine.SetField(level, "m_nextLevelToLoad", layout.nextLevel);
             Engine.SetField(level, "m_levelMusic", Clip(layout.name + " Music", 120f));
             Engine.SetField(level, "m_extraMusic", new[] { Clip("Stage Clear", 8f) });
+            AddLevelObjects(layout.name, root.transform, zones);
         }
 
         /// <summary>The drone: a 0.6 m box that flies (no gravity), with its sound and voice, its

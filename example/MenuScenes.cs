@@ -45,6 +45,7 @@ namespace Example
             AddMenuButton(buttons, "Credits", -100f, menu.OpenCredits, menu);
             AddMenuButton(buttons, "Exit", -150f, menu.ExitToDesktop, menu);
             AddButton(main, "Web Page", menu.OpenFacebookPage).transform.localPosition = new Vector3(300f, -200f, 0f);
+            BuildLevelList(main.transform);
 
             GameObject underlay = UI("Underlay", canvas.transform);
             GameObject panel = UI("Panel", canvas.transform);

@@ -1010,6 +1010,8 @@ namespace UnityEngine
                 }
                 s_loadedScenes.Clear();
                 s_activeScene = sceneName;
+                // The render settings (fog, ambient light) belong to the scene loaded single.
+                RenderSettings.Reset();
             }
             s_loadedScenes.Add(sceneName);
             Engine.OnSceneLoaded(sceneName, operation.m_additive);
