@@ -27,10 +27,12 @@ namespace Example
             return source;
         }
 
-        /// <summary>The waypoint: a 0.2 m box that flies, sticks and comes back.</summary>
+        /// <summary>The waypoint: a 0.2 m box that flies, sticks and comes back. Raycasts pass
+        /// through it ("Ignore Raycast" layer), so the aim that guides it never lands on itself.</summary>
         static PlayerBulletController BuildWaypoint()
         {
             GameObject waypoint = new GameObject("Waypoint");
+            waypoint.layer = 2;
             PlayerBulletController bullet = waypoint.AddComponent<PlayerBulletController>();
             waypoint.AddComponent<Rigidbody>();
             waypoint.AddComponent<BoxCollider>().size = Vector3.one * 0.2f;
@@ -54,7 +56,7 @@ namespace Example
             Engine.SetField(player.AddComponent<WaypointGun>(), "m_firingSound", Clip("Waypoint Fire", 0.3f));
             player.AddComponent<PreviewMode>();
             player.AddComponent<DroneLauncher>();
-            player.AddComponent<Guidance>();
+            Engine.SetField(player.AddComponent<Guidance>(), "m_guidanceShootSpeed", 20f);
             player.AddComponent<PlayerMovement>();
             player.AddComponent<PlayerAnimController>();
             player.AddComponent<Animator>();
@@ -97,8 +99,8 @@ namespace Example
             Engine.SetField(playerHud, "m_menuRevert", Clip("Menu Revert", 0.3f));
         }
 
-        /// <summary>The pause screen: its buttons, the panel that holds the options, and the modal
-        /// window that asks Yes or No. Hidden until the game pauses.</summary>
+        /// <summary>The pause screen: its buttons, the panel with the options pages (as the main
+        /// menu's), and the modal window that asks Yes or No. Hidden until the game pauses.</summary>
         static GameObject BuildPauseScreen(Transform hud)
         {
             GameObject pause = UI("Pause Screen", hud);
@@ -113,21 +115,9 @@ namespace Example
 
             GameObject panelObject = UI("Panel", pause.transform);
             PanelScreen panel = panelObject.AddComponent<PanelScreen>();
-            panel.options = UI("Options Menu", panelObject.transform);
-            panel.credits = UI("Credits", panelObject.transform);
-
-            GameObject modalObject = UI("Modal Window", pause.transform);
-            ModalObject modal = modalObject.AddComponent<ModalObject>();
-            modal.title = UI("Title", modalObject.transform).AddComponent<Text>();
-            modal.body = UI("Body", modalObject.transform).AddComponent<Text>();
-            Button yes = UI("Yes", modalObject.transform).AddComponent<Button>();
-            yes.onClick.AddListener(modal.ChooseOptionA);
-            modal.buttonA = UI("Yes Text", yes.transform).AddComponent<Text>();
-            Button no = UI("No", modalObject.transform).AddComponent<Button>();
-            no.onClick.AddListener(modal.ChooseOptionB);
-            modal.buttonB = UI("No Text", no.transform).AddComponent<Text>();
-            Engine.SetField(modal, "m_optionSelect", Clip("Menu Select", 0.3f));
-            modalObject.SetActive(false);
+            panel.options = BuildOptionsMenu(panelObject.transform);
+            panel.credits = UI("Credits Page", panelObject.transform);
+            ModalObject modal = BuildModalWindow(pause.transform);
 
             Engine.SetField(screen, "m_menuSelect", Clip("Menu Select", 0.3f));
             Engine.SetField(screen, "m_menuHover", Clip("Menu Scroll", 0.2f));

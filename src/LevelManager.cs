@@ -195,6 +195,7 @@ public class LevelManager : MonoBehaviour {
         }
 
         player.SetLevelSpecifics(m_maxLevelAmmo, GetComponentInChildren<DroneController> ());
+        PlayerFeatures.instance.SetPlayer(player);
     }
 
     /// <summary>
