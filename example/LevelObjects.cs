@@ -64,7 +64,7 @@ namespace Example
         /// checkpoint (x 4..8, z 2..4) before the water (z 6..10); the lift (x 10..13, z 2..5) that
         /// rises when stepped on and carries the player; the switch (x 15..19, z 2..4) that starts
         /// the moving platform; the door (x 9..13, z 12) that opens from the south (z 9..11) and
-        /// closes from the north (z 14..16); the elevator (x 15..19, z 10..14) that goes up each time
+        /// closes from the north (z 16..18); the elevator (x 15..19, z 10..14) that goes up each time
         /// it is entered; the test movers (Keypad1-4) at (5, 0, 14) and (5.5, 0, 16.5).</summary>
         static void R1L3Objects(Transform root, LevelZone[] zones)
         {
@@ -103,7 +103,7 @@ namespace Example
             GameObject door = Solid(root, "Door", new Box(9f, 0f, 12f, 13f, 3f, 12.5f));
             Mover(door, new Vector3(11f, 4.5f, 12.25f), 0.5f);
             Engine.SetField(TriggerVolume<PlayerDoorTrigger>(Solid(root, "Door Trigger", new Box(9f, 0f, 9f, 13f, 3f, 11f))), "m_triggerableObjects", new[] { door });
-            PlayerDoorTrigger close = TriggerVolume<PlayerDoorTrigger>(Solid(root, "Door Close Trigger", new Box(9f, 0f, 14f, 13f, 3f, 16f)));
+            PlayerDoorTrigger close = TriggerVolume<PlayerDoorTrigger>(Solid(root, "Door Close Trigger", new Box(9f, 0f, 16f, 13f, 3f, 18f)));
             Engine.SetField(close, "m_triggerableObjects", new[] { door });
             close.moveopposite = true;
 
@@ -116,9 +116,9 @@ namespace Example
             Engine.SetField(testElevator, "m_maximumHeight", 3f);
             Engine.SetField(Solid(root, "Test Obstacle", new Box(5f, 0f, 16f, 6f, 1f, 17f)).AddComponent<MovingObstacleTest>(), "m_moveSpeed", 0.05f);
 
-            GameObject line = Placed(root, "Line Renderer Line", new Vector3(-4f, 1.6f, 8f));
+            GameObject line = Placed(root, "Line Renderer Line", new Vector3(-4f, 1.6f, 20f));
             line.AddComponent<LineRenderer>();
-            line.AddComponent<NewRicochetLine>();
+            Engine.SetField(line.AddComponent<NewRicochetLine>(), "m_previewLineCount", 2);
             Placed(root, "Hue Cube", new Vector3(4f, 1f, 26f)).AddComponent<ProBuilder2.Examples.HueCube>();
         }
 
