@@ -15,6 +15,7 @@ public class LevelTests
     {
         TestData.Clean();
         Engine.Reset();
+        InputManager.currentlyUsingController = false;
         Engine.SetPersistentDataPath(TestData.persistentDataPath);
         Host.Boot(m_out);
         Run("wait 0.2");
