@@ -19,10 +19,7 @@ public class InputTests
 
     public InputTests()
     {
-        Engine.Reset();
-        Engine.SetPersistentDataPath(TestData.persistentDataPath);
-        Example.Scenes.Register();
-        Engine.Start("Init");
+        TestData.Boot(System.IO.TextWriter.Null);
         Engine.RunSeconds(0.2f);
     }
 
@@ -77,7 +74,6 @@ public class InputTests
     [Fact]
     public void InputNamesFollowTheDeviceInUse()
     {
-        InputManager.currentlyUsingController = false;
         Assert.Equal("Right Mouse Button", InputManager.GetInputName("Preview"));
         Assert.Equal("Q", InputManager.GetInputName("Launch"));
         Assert.Equal(string.Empty, InputManager.GetInputName("Dance"));
@@ -90,7 +86,6 @@ public class InputTests
     [Fact]
     public void HudTextNamesTheBoundKeys()
     {
-        InputManager.currentlyUsingController = false;
         GameObject hud = new GameObject("HUD");
         hud.SetActive(false);
         PlayerHUD playerHud = hud.AddComponent<PlayerHUD>();

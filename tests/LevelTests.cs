@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Vectrosity;
 using Xunit;
+using static TestData;
 
 // Jobs 18-29, 33 and 34: the levels R1L1 and R1L2 and the Hall, played with the example's typed
 // commands. In R1L2 the player starts at (0, 1, 1) facing +z, the white surface straight ahead.
@@ -14,25 +15,7 @@ public class LevelTests
     public LevelTests()
     {
         TestData.Clean();
-        Engine.Reset();
-        InputManager.currentlyUsingController = false;
-        Engine.SetPersistentDataPath(TestData.persistentDataPath);
-        Host.Boot(m_out);
-        Run("wait 0.2");
-    }
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Host.Execute(line);
-        }
-    }
-
-    // Loads a level as the main menu does, through the loading screen.
-    static void Play(string level)
-    {
-        GameManager.LoadScene(level);
+        Boot(m_out);
         Run("wait 0.2");
     }
 

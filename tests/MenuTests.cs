@@ -3,6 +3,7 @@ using Example;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestData;
 
 // Jobs 1-17: the start, the main menu and its pages, run from the example's typed commands.
 public class MenuTests
@@ -12,22 +13,7 @@ public class MenuTests
     public MenuTests()
     {
         TestData.Clean();
-        Boot();
-    }
-
-    void Boot()
-    {
-        Engine.Reset();
-        Engine.SetPersistentDataPath(TestData.persistentDataPath);
-        Host.Boot(m_out);
-    }
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Host.Execute(line);
-        }
+        Boot(m_out);
     }
 
     // The menu loaded and its main screen open.
@@ -73,7 +59,7 @@ public class MenuTests
         Assert.Equal(1920, GameManager.currentSettings.screenWidth);
         Assert.True(GameManager.currentSettings.fullscreenMode);
         Assert.Equal(-12f, GameManager.currentSettings.musicAudioVol);
-        Boot();
+        Boot(m_out);
         Run("wait 0.02");
         Assert.Contains("Found previously saved player settings", m_out.ToString());
     }
@@ -86,7 +72,7 @@ public class MenuTests
         GameManager.currentProgression.currentLevel = "R1L2";
         Engine.SetField(GameManager.instance, "m_totalPlayTime", 42f);
         GameManager.instance.SaveCurrentGame();
-        Boot();
+        Boot(m_out);
         OpenMenu();
         Assert.Equal("R1L2", GameManager.currentProgression.currentLevel);
         Assert.Equal(6, GameManager.currentProgression.currentPlayerAbilitySetting);
@@ -145,7 +131,7 @@ public class MenuTests
         PlayerProgression saved = new PlayerProgression();
         saved.currentLevel = "R1L3";
         DataManager.SaveProgression(saved);
-        Boot();
+        Boot(m_out);
         Level("R1L3");
         OpenMenu();
         Run("click Continue", "wait 1");

@@ -3,6 +3,7 @@ using Example;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestData;
 
 // Jobs 30-33 (R1L3), 35-38, 40 and 42, played in the example's scenes with its typed commands. In
 // R1L3 the player starts at (0, 1, 1) facing +z (example/LevelObjects.cs places its objects).
@@ -13,24 +14,7 @@ public class RestTests
     public RestTests()
     {
         TestData.Clean();
-        Engine.Reset();
-        Engine.SetPersistentDataPath(TestData.persistentDataPath);
-        InputManager.currentlyUsingController = false;
-        Host.Boot(m_out);
-        Run("wait 0.2");
-    }
-
-    static void Run(params string[] lines)
-    {
-        foreach (string line in lines)
-        {
-            Host.Execute(line);
-        }
-    }
-
-    static void Play(string level)
-    {
-        GameManager.LoadScene(level);
+        Boot(m_out);
         Run("wait 0.2");
     }
 

@@ -7,10 +7,7 @@ public class ScriptTests
 {
     public ScriptTests()
     {
-        Engine.Reset();
-        Engine.SetPersistentDataPath(TestData.persistentDataPath);
-        Example.Scenes.Register();
-        Engine.Start("Init");
+        TestData.Boot(System.IO.TextWriter.Null);
         Engine.RunSeconds(0.2f);
     }
 
