@@ -16,13 +16,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = 0f;
-        }
-
         public static Vector3 zero
         {
             get { return new Vector3(0f, 0f, 0f); }
@@ -135,27 +128,6 @@ namespace UnityEngine
             return inNormal * factor + inDirection;
         }
 
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float sqrLength = Dot(onNormal, onNormal);
-            if (sqrLength < Mathf.Epsilon)
-            {
-                return zero;
-            }
-            return onNormal * (Dot(vector, onNormal) / sqrLength);
-        }
-
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float denominator = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1e-15f)
-            {
-                return 0f;
-            }
-            float cos = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
-            return Mathf.Acos(cos) * Mathf.Rad2Deg;
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -172,11 +144,6 @@ namespace UnityEngine
         }
 
         public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
         }
@@ -216,6 +183,7 @@ namespace UnityEngine
             return "(" + Mathf.FormatFloat(x, "F1") + ", " + Mathf.FormatFloat(y, "F1") + ", "
                 + Mathf.FormatFloat(z, "F1") + ")";
         }
+
     }
 
     public struct Vector2 : System.IEquatable<Vector2>
@@ -232,11 +200,6 @@ namespace UnityEngine
         public static Vector2 zero
         {
             get { return new Vector2(0f, 0f); }
-        }
-
-        public static Vector2 one
-        {
-            get { return new Vector2(1f, 1f); }
         }
 
         public float sqrMagnitude
@@ -268,34 +231,14 @@ namespace UnityEngine
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
         }
 
-        public static Vector2 operator -(Vector2 a)
-        {
-            return new Vector2(-a.x, -a.y);
-        }
-
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator *(float d, Vector2 a)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator /(Vector2 a, float d)
-        {
-            return new Vector2(a.x / d, a.y / d);
         }
 
         public static bool operator ==(Vector2 lhs, Vector2 rhs)
@@ -306,16 +249,6 @@ namespace UnityEngine
         public static bool operator !=(Vector2 lhs, Vector2 rhs)
         {
             return !(lhs == rhs);
-        }
-
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
-        }
-
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
         }
 
         public bool Equals(Vector2 other)
@@ -333,10 +266,6 @@ namespace UnityEngine
             return System.HashCode.Combine(x, y);
         }
 
-        public override string ToString()
-        {
-            return "(" + Mathf.FormatFloat(x, "F1") + ", " + Mathf.FormatFloat(y, "F1") + ")";
-        }
     }
 
     public struct Quaternion : System.IEquatable<Quaternion>
@@ -451,22 +380,6 @@ namespace UnityEngine
                 result -= 360f;
             }
             return result;
-        }
-
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            double length = System.Math.Sqrt((double)axis.x * axis.x + (double)axis.y * axis.y + (double)axis.z * axis.z);
-            if (length < 1e-6)
-            {
-                return identity;
-            }
-            double half = angle * Mathf.Deg2Rad * 0.5;
-            double s = System.Math.Sin(half) / length;
-            return new Quaternion(
-                (float)(axis.x * s),
-                (float)(axis.y * s),
-                (float)(axis.z * s),
-                (float)System.Math.Cos(half));
         }
 
         public static Quaternion LookRotation(Vector3 forward)
@@ -584,16 +497,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-            if (d > 0.999999f)
-            {
-                return 0f;
-            }
-            return Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -607,36 +510,6 @@ namespace UnityEngine
                 a.y * s + b.y * t,
                 a.z * s + b.z * t,
                 a.w * s + b.w * t));
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            double cos = Dot(a, b);
-            if (cos < 0.0)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                cos = -cos;
-            }
-            double wa;
-            double wb;
-            if (cos > 0.9995)
-            {
-                wa = 1.0 - t;
-                wb = t;
-            }
-            else
-            {
-                double theta = System.Math.Acos(cos);
-                double sinTheta = System.Math.Sin(theta);
-                wa = System.Math.Sin((1.0 - t) * theta) / sinTheta;
-                wb = System.Math.Sin(t * theta) / sinTheta;
-            }
-            return Normalize(new Quaternion(
-                (float)(a.x * wa + b.x * wb),
-                (float)(a.y * wa + b.y * wb),
-                (float)(a.z * wa + b.z * wb),
-                (float)(a.w * wa + b.w * wb)));
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
@@ -681,11 +554,6 @@ namespace UnityEngine
             return System.HashCode.Combine(x, y, z, w);
         }
 
-        public override string ToString()
-        {
-            return "(" + Mathf.FormatFloat(x, "F1") + ", " + Mathf.FormatFloat(y, "F1") + ", "
-                + Mathf.FormatFloat(z, "F1") + ", " + Mathf.FormatFloat(w, "F1") + ")";
-        }
     }
 
     public struct Color : System.IEquatable<Color>
@@ -746,26 +614,6 @@ namespace UnityEngine
             get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
         }
 
-        public static Color grey
-        {
-            get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
-        }
-
-        public static Color yellow
-        {
-            get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
-        }
-
-        public static Color cyan
-        {
-            get { return new Color(0f, 1f, 1f, 1f); }
-        }
-
-        public static Color magenta
-        {
-            get { return new Color(1f, 0f, 1f, 1f); }
-        }
-
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -776,59 +624,9 @@ namespace UnityEngine
                 a.a + (b.a - a.a) * t);
         }
 
-        // Hue, saturation and value all in 0..1; alpha is 1.
-        public static Color HSVToRGB(float H, float S, float V)
-        {
-            if (S == 0f)
-            {
-                return new Color(V, V, V, 1f);
-            }
-            if (V == 0f)
-            {
-                return new Color(0f, 0f, 0f, 1f);
-            }
-            float h6 = H * 6f;
-            float sectorFloor = Mathf.Floor(h6);
-            float f = h6 - sectorFloor;
-            int sector = ((int)sectorFloor % 6 + 6) % 6;
-            float p = V * (1f - S);
-            float q = V * (1f - S * f);
-            float t = V * (1f - S * (1f - f));
-            switch (sector)
-            {
-                case 0:
-                    return new Color(V, t, p, 1f);
-                case 1:
-                    return new Color(q, V, p, 1f);
-                case 2:
-                    return new Color(p, V, t, 1f);
-                case 3:
-                    return new Color(p, q, V, 1f);
-                case 4:
-                    return new Color(t, p, V, 1f);
-                default:
-                    return new Color(V, p, q, 1f);
-            }
-        }
-
         public static Color operator *(Color c, float d)
         {
             return new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-        }
-
-        public static Color operator *(Color lhs, Color rhs)
-        {
-            return new Color(lhs.r * rhs.r, lhs.g * rhs.g, lhs.b * rhs.b, lhs.a * rhs.a);
-        }
-
-        public static Color operator +(Color lhs, Color rhs)
-        {
-            return new Color(lhs.r + rhs.r, lhs.g + rhs.g, lhs.b + rhs.b, lhs.a + rhs.a);
-        }
-
-        public static Color operator -(Color lhs, Color rhs)
-        {
-            return new Color(lhs.r - rhs.r, lhs.g - rhs.g, lhs.b - rhs.b, lhs.a - rhs.a);
         }
 
         public static bool operator ==(Color lhs, Color rhs)
@@ -865,6 +663,7 @@ namespace UnityEngine
             return "RGBA(" + Mathf.FormatFloat(r, "F3") + ", " + Mathf.FormatFloat(g, "F3") + ", "
                 + Mathf.FormatFloat(b, "F3") + ", " + Mathf.FormatFloat(a, "F3") + ")";
         }
+
     }
 
     public struct Color32
@@ -892,15 +691,6 @@ namespace UnityEngine
             return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
         }
 
-        public static implicit operator Color(Color32 c)
-        {
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
-        }
     }
 
     public static class Mathf
@@ -916,27 +706,12 @@ namespace UnityEngine
             return System.Math.Abs(f);
         }
 
-        public static int Abs(int value)
-        {
-            return System.Math.Abs(value);
-        }
-
         public static float Min(float a, float b)
         {
             return a < b ? a : b;
         }
 
-        public static int Min(int a, int b)
-        {
-            return a < b ? a : b;
-        }
-
         public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static int Max(int a, int b)
         {
             return a > b ? a : b;
         }
@@ -977,48 +752,9 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float delta = Repeat(b - a, 360f);
-            if (delta > 180f)
-            {
-                delta -= 360f;
-            }
-            return a + delta * Clamp01(t);
-        }
-
-        public static float InverseLerp(float a, float b, float value)
-        {
-            if (a == b)
-            {
-                return 0f;
-            }
-            return Clamp01((value - a) / (b - a));
-        }
-
         public static float Sqrt(float f)
         {
             return (float)System.Math.Sqrt(f);
-        }
-
-        public static float Sin(float f)
-        {
-            return (float)System.Math.Sin(f);
-        }
-
-        public static float Cos(float f)
-        {
-            return (float)System.Math.Cos(f);
-        }
-
-        public static float Tan(float f)
-        {
-            return (float)System.Math.Tan(f);
-        }
-
-        public static float Atan2(float y, float x)
-        {
-            return (float)System.Math.Atan2(y, x);
         }
 
         public static float Acos(float f)
@@ -1026,24 +762,9 @@ namespace UnityEngine
             return (float)System.Math.Acos(f);
         }
 
-        public static float Asin(float f)
-        {
-            return (float)System.Math.Asin(f);
-        }
-
         public static float Pow(float f, float p)
         {
             return (float)System.Math.Pow(f, p);
-        }
-
-        public static float Exp(float power)
-        {
-            return (float)System.Math.Exp(power);
-        }
-
-        public static float Log(float f)
-        {
-            return (float)System.Math.Log(f);
         }
 
         public static float Floor(float f)
@@ -1051,35 +772,10 @@ namespace UnityEngine
             return (float)System.Math.Floor(f);
         }
 
-        public static float Ceil(float f)
-        {
-            return (float)System.Math.Ceiling(f);
-        }
-
         // Halves round to the nearest even number, as System.Math.Round does.
         public static float Round(float f)
         {
             return (float)System.Math.Round(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)System.Math.Floor(f);
-        }
-
-        public static int CeilToInt(float f)
-        {
-            return (int)System.Math.Ceiling(f);
-        }
-
-        public static int RoundToInt(float f)
-        {
-            return (int)System.Math.Round(f);
-        }
-
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
         }
 
         public static float Repeat(float t, float length)
@@ -1093,20 +789,6 @@ namespace UnityEngine
             return length - Abs(t - length);
         }
 
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-        }
-
         public static float LinearToGammaSpace(float value)
         {
             if (value <= 0.0031308f)
@@ -1114,15 +796,6 @@ namespace UnityEngine
                 return value * 12.92f;
             }
             return 1.055f * Pow(value, 1f / 2.4f) - 0.055f;
-        }
-
-        public static float GammaToLinearSpace(float value)
-        {
-            if (value <= 0.04045f)
-            {
-                return value / 12.92f;
-            }
-            return Pow((value + 0.055f) / 1.055f, 2.4f);
         }
 
         // Invariant-culture formatting that prints a value rounding to zero without a minus sign.
@@ -1142,16 +815,6 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
-
-        public static float value
-        {
-            get { return (float)generator.NextDouble(); }
-        }
 
         public static int Range(int minInclusive, int maxExclusive)
         {
@@ -1177,12 +840,6 @@ namespace UnityEngine
         {
             m_Center = center;
             m_Extents = size * 0.5f;
-        }
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
         }
 
         public Vector3 size
@@ -1235,23 +892,5 @@ namespace UnityEngine
                 && lo.z <= otherHi.z && hi.z >= otherLo.z;
         }
 
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return new Vector3(
-                Mathf.Clamp(point.x, lo.x, hi.x),
-                Mathf.Clamp(point.y, lo.y, hi.y),
-                Mathf.Clamp(point.z, lo.z, hi.z));
-        }
-
-        public void Encapsulate(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            SetMinMax(
-                new Vector3(Mathf.Min(lo.x, point.x), Mathf.Min(lo.y, point.y), Mathf.Min(lo.z, point.z)),
-                new Vector3(Mathf.Max(hi.x, point.x), Mathf.Max(hi.y, point.y), Mathf.Max(hi.z, point.z)));
-        }
     }
 }
