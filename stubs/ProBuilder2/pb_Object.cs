@@ -18,14 +18,8 @@ namespace ProBuilder2.Common
 
     public class pb_Object : MonoBehaviour
     {
-        private Vector3[] m_vertices = new Vector3[0];
         private pb_IntArray[] m_sharedIndices = new pb_IntArray[0];
         private Color[] m_colors = new Color[0];
-
-        public Vector3[] vertices
-        {
-            get { return m_vertices; }
-        }
 
         public pb_IntArray[] sharedIndices
         {
@@ -53,7 +47,6 @@ namespace ProBuilder2.Common
 
         internal void SetVertices(Vector3[] vertices)
         {
-            m_vertices = vertices;
             m_colors = new Color[vertices.Length];
             for (int i = 0; i < m_colors.Length; i++)
             {

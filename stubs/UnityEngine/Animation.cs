@@ -41,12 +41,6 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string m_name;
-
-        public bool IsName(string name)
-        {
-            return m_name == name;
-        }
     }
 
     public sealed class Animator : Behaviour
@@ -72,11 +66,6 @@ namespace UnityEngine
             m_parameters[name] = true;
             m_state = name;
             PlayBound(name);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            m_parameters[name] = false;
         }
 
         public void SetBool(string name, bool value)
@@ -108,9 +97,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            AnimatorStateInfo info = new AnimatorStateInfo();
-            info.m_name = m_state;
-            return info;
+            return new AnimatorStateInfo();
         }
 
         private void PlayBound(string parameterName)

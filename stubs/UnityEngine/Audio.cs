@@ -8,7 +8,6 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         private int m_samples;
-        private int m_channels;
         private int m_frequency;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
@@ -16,7 +15,6 @@ namespace UnityEngine
             AudioClip clip = new AudioClip();
             clip.name = name;
             clip.m_samples = lengthSamples;
-            clip.m_channels = channels;
             clip.m_frequency = frequency;
             return clip;
         }
@@ -26,20 +24,6 @@ namespace UnityEngine
             get { return m_frequency == 0 ? 0f : m_samples / (float)m_frequency; }
         }
 
-        public int samples
-        {
-            get { return m_samples; }
-        }
-
-        public int channels
-        {
-            get { return m_channels; }
-        }
-
-        public int frequency
-        {
-            get { return m_frequency; }
-        }
     }
 
     public sealed class AudioSource : Behaviour
@@ -93,16 +77,6 @@ namespace UnityEngine
                 }
                 m_oneShotEnds.RemoveAll(end => end <= now);
                 return m_oneShotEnds.Count > 0;
-            }
-        }
-
-        /// <summary>Seconds into the clip that Play started.</summary>
-        public float time
-        {
-            get
-            {
-                float elapsed = (m_paused ? m_pauseTime : Time.unscaledTime) - m_startTime;
-                return m_clip == null || !m_playing ? 0f : (m_loop && m_clip.length > 0f ? elapsed % m_clip.length : Mathf.Min(elapsed, m_clip.length));
             }
         }
 

@@ -27,11 +27,6 @@ namespace UnityEngine
             get { return (float)s_unscaledTime; }
         }
 
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_unscaledTime; }
-        }
-
         // The clocks at full precision, so waits end on the frame they are due.
         internal static double timeAsDouble
         {
@@ -152,11 +147,6 @@ namespace UnityEngine
             return GetKey(KeyCode.Mouse0 + button);
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return GetKeyDown(KeyCode.Mouse0 + button);
-        }
-
         public static float GetAxis(string axisName)
         {
             float value;
@@ -176,11 +166,6 @@ namespace UnityEngine
         public static bool anyKeyDown
         {
             get { return s_down.Count > 0 || s_buttonsDown.Count > 0; }
-        }
-
-        public static bool anyKey
-        {
-            get { return s_held.Count > 0; }
         }
 
         public static Vector3 mousePosition
@@ -390,16 +375,6 @@ namespace UnityEngine
         {
             get { return s_fullScreen; }
             set { s_fullScreen = value; }
-        }
-
-        public static int width
-        {
-            get { return s_current.width; }
-        }
-
-        public static int height
-        {
-            get { return s_current.height; }
         }
 
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)

@@ -159,11 +159,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();
@@ -189,25 +184,11 @@ namespace UnityEngine
             return m_gameObject.GetComponentInParent<T>();
         }
 
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
         public void SendMessageUpwards(string methodName)
         {
             m_gameObject.SendMessageUpwards(methodName);
         }
 
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            m_gameObject.SendMessageUpwards(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -238,10 +219,6 @@ namespace UnityEngine
     {
         internal bool m_started;
 
-        public MonoBehaviour()
-        {
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return World.StartCoroutine(this, routine, null);
@@ -264,14 +241,6 @@ namespace UnityEngine
             World.StopCoroutines(this, methodName);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             World.StopCoroutines(this, null);
@@ -292,11 +261,6 @@ namespace UnityEngine
             World.CancelInvokes(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return World.IsInvoking(this, methodName);
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);
@@ -313,14 +277,6 @@ namespace UnityEngine
         internal string m_scene;
         private string m_tag = "Untagged";
         private int m_layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
-
-        public GameObject(string name) : this(name, new Type[0])
-        {
-        }
 
         public GameObject(string name, params Type[] components)
         {
@@ -382,11 +338,6 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             World.SetActive(this, value);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_tag == tag;
         }
 
         public T AddComponent<T>() where T : Component
@@ -507,11 +458,6 @@ namespace UnityEngine
             World.SendMessage(this, methodName, null, false, options);
         }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, value, true, options);
-        }
-
         public void SendMessageUpwards(string methodName)
         {
             SendMessageUpwards(methodName, null, false);
@@ -547,17 +493,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in World.LiveObjects())
-            {
-                if (go.m_tag == tag && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -586,8 +521,6 @@ namespace UnityEngine
     {
         public Type m_Type0;
         public Type m_Type1;
-        public Type m_Type2;
-
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
@@ -599,11 +532,5 @@ namespace UnityEngine
             m_Type1 = requiredComponent2;
         }
 
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
-        }
     }
 }

@@ -50,14 +50,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        private Vector3 m_center = Vector3.zero;
         private Vector3 m_size = Vector3.one;
-
-        public Vector3 center
-        {
-            get { return m_center; }
-            set { m_center = value; }
-        }
 
         public Vector3 size
         {
@@ -71,35 +64,16 @@ namespace UnityEngine
             {
                 Vector3 scale = transform.lossyScale;
                 Vector3 size = Vector3.Scale(m_size, new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-                return new Bounds(transform.position + Vector3.Scale(m_center, scale), size);
+                return new Bounds(transform.position, size);
             }
         }
     }
 
     public class CharacterController : Collider
     {
-        private float m_height = 2f;
-        private float m_radius = 0.5f;
-        private Vector3 m_center = Vector3.zero;
+        private const float m_height = 2f;
+        private const float m_radius = 0.5f;
         private bool m_isGrounded;
-
-        public float height
-        {
-            get { return m_height; }
-            set { m_height = value; }
-        }
-
-        public float radius
-        {
-            get { return m_radius; }
-            set { m_radius = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return m_center; }
-            set { m_center = value; }
-        }
 
         public bool isGrounded
         {
@@ -108,7 +82,7 @@ namespace UnityEngine
 
         public override Bounds bounds
         {
-            get { return new Bounds(transform.position + m_center, new Vector3(m_radius * 2f, m_height, m_radius * 2f)); }
+            get { return new Bounds(transform.position, new Vector3(m_radius * 2f, m_height, m_radius * 2f)); }
         }
 
         /// <summary>Moves one axis at a time, each time pushing out of the solid colliders of other
@@ -198,10 +172,6 @@ namespace UnityEngine
             get { return m_point; }
         }
 
-        public Vector3 normal
-        {
-            get { return m_normal; }
-        }
     }
 
     public class Collision
@@ -209,19 +179,9 @@ namespace UnityEngine
         internal Collider m_collider;
         internal ContactPoint[] m_contacts;
 
-        public Collider collider
-        {
-            get { return m_collider; }
-        }
-
         public Transform transform
         {
             get { return m_collider.transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return m_collider.gameObject; }
         }
 
         public ContactPoint[] contacts
@@ -242,20 +202,6 @@ namespace UnityEngine
             get { return m_collider; }
         }
 
-        public CharacterController controller
-        {
-            get { return m_controller; }
-        }
-
-        public Vector3 point
-        {
-            get { return m_point; }
-        }
-
-        public Vector3 normal
-        {
-            get { return m_normal; }
-        }
     }
 
     public struct RaycastHit
@@ -273,11 +219,6 @@ namespace UnityEngine
         public Vector3 normal
         {
             get { return m_normal; }
-        }
-
-        public float distance
-        {
-            get { return m_distance; }
         }
 
         public Collider collider

@@ -28,11 +28,6 @@ namespace UnityEngine
             get { return m_audioClip; }
         }
 
-        public float duration
-        {
-            get { return m_duration; }
-        }
-
         public bool isPlaying
         {
             get { return m_playing && Time.unscaledTime - m_startTime < m_duration; }

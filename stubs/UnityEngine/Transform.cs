@@ -28,12 +28,6 @@ namespace UnityEngine
             set { m_localRotation = value; }
         }
 
-        public Vector3 localScale
-        {
-            get { return m_localScale; }
-            set { m_localScale = value; }
-        }
-
         public Vector3 localEulerAngles
         {
             get { return m_localRotation.eulerAngles; }
@@ -67,16 +61,6 @@ namespace UnityEngine
         {
             get { return rotation * Vector3.forward; }
             set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Transform parent
@@ -187,11 +171,6 @@ namespace UnityEngine
             position = position + rotation * translation;
         }
 
-        public void Rotate(Vector3 eulerAngles)
-        {
-            m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles);
-        }
-
         public void LookAt(Transform target)
         {
             LookAt(target.position);
@@ -209,11 +188,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public Vector3 TransformPoint(Vector3 point)

@@ -21,16 +21,6 @@ namespace UnityEngine.Events
             m_calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_calls.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in m_calls.ToArray())
@@ -47,16 +37,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_calls.Clear();
         }
 
         public void Invoke(T0 arg0)
@@ -254,30 +234,12 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         private bool m_IsOn;
-        private ToggleEvent m_onValueChanged = new ToggleEvent();
-
-        public ToggleEvent onValueChanged
-        {
-            get { return m_onValueChanged; }
-            set { m_onValueChanged = value; }
-        }
 
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn != value)
-                {
-                    m_IsOn = value;
-                    m_onValueChanged.Invoke(value);
-                }
-            }
+            set { m_IsOn = value; }
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -339,15 +301,6 @@ namespace UnityEngine.UI
         {
             private string m_Text;
 
-            public OptionData()
-            {
-            }
-
-            public OptionData(string text)
-            {
-                m_Text = text;
-            }
-
             public string text
             {
                 get { return m_Text; }
@@ -355,14 +308,9 @@ namespace UnityEngine.UI
             }
         }
 
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         private Text m_CaptionText;
         private List<OptionData> m_Options = new List<OptionData>();
         private int m_Value;
-        private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
         public Text captionText
         {
@@ -380,12 +328,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public DropdownEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
         public int value
         {
             get { return m_Value; }
@@ -396,7 +338,6 @@ namespace UnityEngine.UI
                 {
                     m_Value = clamped;
                     RefreshShownValue();
-                    m_OnValueChanged.Invoke(clamped);
                 }
             }
         }
