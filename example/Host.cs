@@ -8,6 +8,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Vectrosity;
 
 namespace Example
 {
@@ -267,6 +268,17 @@ namespace Example
                     points.Add(line.GetPosition(i).ToString());
                 }
                 return " line=" + string.Join(" ", points);
+            }
+            VectorObject3D vector = component as VectorObject3D;
+            if (vector != null)
+            {
+                List<string> points = new List<string>();
+                for (int i = 0; i < vector.vectorLine.points3.Count; i++)
+                {
+                    string colour = i < vector.vectorLine.colors.Count ? vector.vectorLine.colors[i].ToString() : "white";
+                    points.Add(vector.vectorLine.points3[i] + (i + 1 < vector.vectorLine.points3.Count ? " -" + colour + "-" : string.Empty));
+                }
+                return " points=" + string.Join(" ", points);
             }
             Renderer renderer = component as Renderer;
             if (renderer is MeshRenderer && renderer.sharedMaterial != null)

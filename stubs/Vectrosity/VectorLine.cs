@@ -1,6 +1,6 @@
 // Stand-in for the Vectrosity line-drawing asset: a VectorLine keeps its name, points, colours,
-// material, texture, width and draw transform, and makes a GameObject of its name as the asset
-// does. Nothing is drawn.
+// material, texture, width and draw transform, and makes a GameObject of its name, holding a
+// VectorObject3D that points back at the line, as the asset does. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +11,12 @@ namespace Vectrosity
         Continuous = 0,
         Discrete = 1,
         Points = 2
+    }
+
+    /// <summary>The component on a line's GameObject that holds the line.</summary>
+    public class VectorObject3D : MonoBehaviour
+    {
+        public VectorLine vectorLine { get; internal set; }
     }
 
     public class VectorLine
@@ -28,6 +34,7 @@ namespace Vectrosity
             lineWidth = width;
             this.lineType = lineType;
             m_gameObject = new GameObject(name);
+            m_gameObject.AddComponent<VectorObject3D>().vectorLine = this;
         }
 
         public string name { get; set; }
