@@ -86,7 +86,7 @@ namespace Example
 
     public static partial class Scenes
     {
-        static partial void RegisterLevelScenes()
+        static void RegisterLevelScenes()
         {
             BuildPrefabs();
             Engine.RegisterScene("Hall", BuildHall);

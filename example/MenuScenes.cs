@@ -9,7 +9,7 @@ namespace Example
 {
     public static partial class Scenes
     {
-        static partial void RegisterMenuScenes()
+        static void RegisterMenuScenes()
         {
             GameObject movie = Engine.BuildAsset(() =>
             {

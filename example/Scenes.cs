@@ -10,9 +10,5 @@ namespace Example
             RegisterMenuScenes();
             RegisterLevelScenes();
         }
-
-        static partial void RegisterMenuScenes();
-
-        static partial void RegisterLevelScenes();
     }
 }
