@@ -111,7 +111,7 @@ namespace UnityEngine
             foreach (AnimationEvent animationEvent in clip.events)
             {
                 string functionName = animationEvent.functionName;
-                World.AddTimer(this, animationEvent.time, false, delegate
+                World.AddTimer(this, animationEvent.time, delegate
                 {
                     if (gameObject.activeInHierarchy)
                     {

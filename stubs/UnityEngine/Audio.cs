@@ -23,7 +23,6 @@ namespace UnityEngine
         {
             get { return m_frequency == 0 ? 0f : m_samples / (float)m_frequency; }
         }
-
     }
 
     public sealed class AudioSource : Behaviour

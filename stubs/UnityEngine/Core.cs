@@ -27,15 +27,10 @@ namespace UnityEngine
             get { return (float)s_unscaledTime; }
         }
 
-        // The clocks at full precision, so waits end on the frame they are due.
+        // The scaled clock at full precision, so waits end on the frame they are due.
         internal static double timeAsDouble
         {
             get { return s_time; }
-        }
-
-        internal static double unscaledTimeAsDouble
-        {
-            get { return s_unscaledTime; }
         }
 
         public static float deltaTime

@@ -183,7 +183,6 @@ namespace UnityEngine
             return "(" + Mathf.FormatFloat(x, "F1") + ", " + Mathf.FormatFloat(y, "F1") + ", "
                 + Mathf.FormatFloat(z, "F1") + ")";
         }
-
     }
 
     public struct Vector2 : System.IEquatable<Vector2>
@@ -265,7 +264,6 @@ namespace UnityEngine
         {
             return System.HashCode.Combine(x, y);
         }
-
     }
 
     public struct Quaternion : System.IEquatable<Quaternion>
@@ -553,7 +551,6 @@ namespace UnityEngine
         {
             return System.HashCode.Combine(x, y, z, w);
         }
-
     }
 
     public struct Color : System.IEquatable<Color>
@@ -663,7 +660,6 @@ namespace UnityEngine
             return "RGBA(" + Mathf.FormatFloat(r, "F3") + ", " + Mathf.FormatFloat(g, "F3") + ", "
                 + Mathf.FormatFloat(b, "F3") + ", " + Mathf.FormatFloat(a, "F3") + ")";
         }
-
     }
 
     public struct Color32
@@ -895,6 +891,5 @@ namespace UnityEngine
                 && lo.y <= otherHi.y && hi.y >= otherLo.y
                 && lo.z <= otherHi.z && hi.z >= otherLo.z;
         }
-
     }
 }

@@ -188,7 +188,6 @@ namespace UnityEngine
         {
             m_gameObject.SendMessageUpwards(methodName);
         }
-
     }
 
     public class Behaviour : Component
@@ -492,7 +491,6 @@ namespace UnityEngine
             }
             return null;
         }
-
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -531,6 +529,5 @@ namespace UnityEngine
             m_Type0 = requiredComponent;
             m_Type1 = requiredComponent2;
         }
-
     }
 }

@@ -109,7 +109,7 @@ namespace UnityEngine
                     flags |= normal.y > 0f ? CollisionFlags.Below : normal.y < 0f ? CollisionFlags.Above : CollisionFlags.Sides;
                     if (!hits.Exists(delegate (ControllerColliderHit h) { return ReferenceEquals(h.m_collider, other); }))
                     {
-                        hits.Add(new ControllerColliderHit { m_collider = other, m_controller = this, m_point = point, m_normal = normal });
+                        hits.Add(new ControllerColliderHit { m_collider = other });
                     }
                 }
             }
@@ -165,13 +165,11 @@ namespace UnityEngine
     public struct ContactPoint
     {
         internal Vector3 m_point;
-        internal Vector3 m_normal;
 
         public Vector3 point
         {
             get { return m_point; }
         }
-
     }
 
     public class Collision
@@ -193,15 +191,11 @@ namespace UnityEngine
     public class ControllerColliderHit
     {
         internal Collider m_collider;
-        internal CharacterController m_controller;
-        internal Vector3 m_point;
-        internal Vector3 m_normal;
 
         public Collider collider
         {
             get { return m_collider; }
         }
-
     }
 
     public struct RaycastHit
@@ -364,10 +358,9 @@ namespace UnityEngine
                     {
                         body.velocity = Vector3.Reflect(body.velocity, normal);
                     }
-                    ContactPoint[] contacts = { new ContactPoint { m_point = point, m_normal = normal } };
-                    ContactPoint[] back = { new ContactPoint { m_point = point, m_normal = -normal } };
+                    ContactPoint[] contacts = { new ContactPoint { m_point = point } };
                     World.SendMessage(body.gameObject, "OnCollisionEnter", new Collision { m_collider = other, m_contacts = contacts }, true, SendMessageOptions.DontRequireReceiver);
-                    World.SendMessage(other.gameObject, "OnCollisionEnter", new Collision { m_collider = mine, m_contacts = back }, true, SendMessageOptions.DontRequireReceiver);
+                    World.SendMessage(other.gameObject, "OnCollisionEnter", new Collision { m_collider = mine, m_contacts = contacts }, true, SendMessageOptions.DontRequireReceiver);
                 }
             }
         }

@@ -21,7 +21,6 @@ namespace UnityEngine
             public string methodName;
             public Action action;
             public double time;
-            public bool unscaled;
         }
 
         internal static List<GameObject> s_objects = new List<GameObject>();
@@ -896,31 +895,20 @@ namespace UnityEngine
             s_invokes.Add(entry);
         }
 
-        // Runs action after delay seconds (scaled or unscaled) unless owner is destroyed first.
-        internal static void AddTimer(Component owner, float delay, bool unscaled, Action action)
+        // Runs action after delay seconds of scaled time unless owner is destroyed first.
+        internal static void AddTimer(Component owner, float delay, Action action)
         {
             InvokeEntry entry = new InvokeEntry();
             entry.owner = owner;
             entry.action = action;
-            entry.unscaled = unscaled;
-            entry.time = (unscaled ? Time.unscaledTimeAsDouble : Time.timeAsDouble) + delay;
+            entry.time = Time.timeAsDouble + delay;
             s_invokes.Add(entry);
-        }
-
-        internal static void CancelTimers(Component owner)
-        {
-            s_invokes.RemoveAll(entry => ReferenceEquals(entry.owner, owner) && entry.action != null);
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string methodName)
         {
             s_invokes.RemoveAll(entry => ReferenceEquals(entry.owner, owner) && entry.methodName != null
                 && (methodName == null || entry.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return s_invokes.Exists(entry => ReferenceEquals(entry.owner, owner) && entry.methodName == methodName);
         }
 
         private static void RunCoroutinesAndInvokes()
@@ -936,7 +924,7 @@ namespace UnityEngine
                     coroutine.Step();
                 }
             }
-            List<InvokeEntry> due = s_invokes.FindAll(entry => (entry.unscaled ? Time.unscaledTimeAsDouble : Time.timeAsDouble) + 0.00001 >= entry.time);
+            List<InvokeEntry> due = s_invokes.FindAll(entry => Time.timeAsDouble + 0.00001 >= entry.time);
             due.Sort((a, b) => a.time.CompareTo(b.time));
             foreach (InvokeEntry entry in due)
             {

@@ -53,9 +53,6 @@ namespace Vectrosity
 
         public int drawStart { get; set; }
 
-        /// <summary>How many times Draw3D was called.</summary>
-        public int drawCount { get; private set; }
-
         public List<Vector3> points3
         {
             get { return m_points3; }
@@ -108,7 +105,6 @@ namespace Vectrosity
 
         public void Draw3D()
         {
-            drawCount++;
         }
     }
 }
