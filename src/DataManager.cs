@@ -63,6 +63,7 @@ public static class DataManager
             serializer.Serialize(stream, currentProgression);
             stream.Close();
         }
+        m_savedGameExists = true;
     }
 
     public static PlayerProgression LoadProgression()

@@ -69,7 +69,8 @@ public class RestTests
         Assert.Equal("Quit to Menu", GameObject.Find("Title").GetComponent<Text>().text);
         Run("click Yes", "wait 1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.Equal("R1L3", DataManager.LoadProgression().currentLevel);
+        Run("key Space", "click Continue", "wait 1");
+        Assert.Equal("R1L3", Application.loadedLevelName);
 
         Play("R1L3");
         Run("key Escape", "click Exit", "wait 1");

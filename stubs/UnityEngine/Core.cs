@@ -247,7 +247,7 @@ namespace UnityEngine
             {
                 if (s_persistentDataPath == null)
                 {
-                    s_persistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin");
+                    s_persistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity-standin");
                 }
                 return s_persistentDataPath;
             }
