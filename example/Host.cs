@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -293,7 +294,7 @@ namespace Example
             Text label = component as Text;
             if (label != null && label.enabled && label.text.Length > 0)
             {
-                return " text=\"" + label.text.Replace("\n", "\\n") + "\"";
+                return " text=\"" + label.text.Replace("\n", "\\n") + "\"" + (label.color != Color.white ? " colour=" + label.color : string.Empty);
             }
             Image image = component as Image;
             if (image != null && image.enabled)
@@ -321,9 +322,25 @@ namespace Example
                 return " value=" + dropdown.value + " of " + string.Join(" | ", dropdown.options.ConvertAll(option => option.text));
             }
             Animator animator = component as Animator;
-            if (animator != null && animator.currentState.Length > 0)
+            if (animator != null)
             {
-                return " state=" + animator.currentState;
+                IEnumerable<string> on = ((Dictionary<string, object>)Engine.GetField(animator, "m_parameters")).Where(parameter => true.Equals(parameter.Value)).Select(parameter => parameter.Key);
+                return (animator.currentState.Length > 0 ? " state=" + animator.currentState : string.Empty) + (on.Any() ? " on=" + string.Join(",", on) : string.Empty);
+            }
+            Light light = component as Light;
+            if (light != null)
+            {
+                return " light=" + light.color;
+            }
+            Camera camera = component as Camera;
+            if (camera != null)
+            {
+                return " fov=" + camera.fieldOfView.ToString("0.#", CultureInfo.InvariantCulture);
+            }
+            ProBuilder2.Common.pb_Object cube = component as ProBuilder2.Common.pb_Object;
+            if (cube != null)
+            {
+                return " colours=" + string.Join(" ", cube.colors.Distinct());
             }
             Selectable selectable = component as Selectable;
             if (selectable != null && !selectable.interactable)

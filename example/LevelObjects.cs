@@ -44,7 +44,9 @@ namespace Example
         }
 
         /// <summary>Zone 1 boosts the player's speed until the level goes and starts the fan; zone 2
-        /// stops it. Walking into the back right corner (x 17..19, z 1..3) opens the exit at once.</summary>
+        /// stops it. Walking into the back right corner (x 17..19, z 1..3) opens the exit at once,
+        /// as does the drone flying into the end node, low in front of the surface (y 0..1), on
+        /// its way to a waypoint on the surface's lower edge.</summary>
         static void R1L2Objects(Transform root, LevelZone[] zones)
         {
             GameObject boost = Placed(root, "Speed Boost", new Vector3(-19f, 4f, 20f));
@@ -58,6 +60,7 @@ namespace Example
             Engine.SetField(zones[1].entryPort, "m_triggerableObjects", new[] { fan });
 
             TriggerVolume<TriggerTest>(Solid(root, "Test Exit Trigger", new Box(17f, 0f, 1f, 19f, 3f, 3f)));
+            TriggerVolume<EndNodeTrigger>(Solid(root, "End Node", new Box(-2f, 0f, 27f, 2f, 1f, 29.5f)));
         }
 
         /// <summary>Port 1 starts the level's second tune, port 2 the credits. On the right: a
@@ -65,7 +68,8 @@ namespace Example
         /// rises when stepped on and carries the player; the switch (x 15..19, z 2..4) that starts
         /// the moving platform; the door (x 9..13, z 12) that opens from the south (z 9..11) and
         /// closes from the north (z 16..18); the elevator (x 15..19, z 10..14) that goes up each time
-        /// it is entered; the test movers (Keypad1-4) at (5, 0, 14) and (5.5, 0, 16.5).</summary>
+        /// it is entered; the test movers (Keypad1-4) at (5, 0, 14) and (5.5, 0, 16.5). The water's
+        /// bed is tagged "DWater", so waypoints fired into it are lost.</summary>
         static void R1L3Objects(Transform root, LevelZone[] zones)
         {
             Engine.SetField(root.GetComponent<R1L3Scriptables>(), "m_waypointLocation", Placed(root, "Waypoint Target", new Vector3(-19.8f, 1.6f, 14f)).transform);
@@ -86,6 +90,7 @@ namespace Example
 
             TriggerVolume<KillZoneRespawn>(Solid(root, "Checkpoint", new Box(4f, 0f, 2f, 8f, 3f, 4f)));
             GameObject water = Solid(root, "Water", new Box(4f, 0f, 6f, 8f, 0.5f, 10f));
+            Solid(root, "Water Bed", new Box(4f, 0f, 6f, 8f, 0.02f, 10f)).tag = "DWater";
             water.AddComponent<AudioSource>();
             Engine.SetField(TriggerVolume<KillZone>(water), "m_drowningClip", Clip("Drowning", 1.5f));
 

@@ -6,16 +6,16 @@ namespace Example
 {
     public static partial class Scenes
     {
-        /// <summary>The third level: walking in, the drone shoots a waypoint onto the white surface
-        /// on the left wall; port 1 stands behind a wall in the front left corner, reached by
-        /// bouncing a waypoint off the left wall (from the first trigger, turn 45 degrees left and
-        /// fire). Port 2, on the right wall, is straight ahead facing +x from (0, 1, 20); docking
-        /// there rolls the credits.</summary>
+        /// <summary>The third level, in Region4 (guided waypoints on): walking in, the drone shoots
+        /// a waypoint onto the white surface on the left wall; port 1 stands behind a wall in the
+        /// front left corner, reached by bouncing a waypoint off the left wall (from the first
+        /// trigger, turn 45 degrees left and fire). Port 2, on the right wall, is straight ahead
+        /// facing +x from (0, 1, 20); docking there rolls the credits.</summary>
         static LevelLayout R1L3()
         {
             LevelLayout level = new LevelLayout();
             level.name = "R1L3";
-            level.region = LevelManager.Region.Region3;
+            level.region = LevelManager.Region.Region4;
             level.scriptables = typeof(R1L3Scriptables);
             level.nextLevel = string.Empty;
             level.ammo = 3;

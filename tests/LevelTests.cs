@@ -6,7 +6,7 @@ using Vectrosity;
 using Xunit;
 using static TestData;
 
-// Jobs 18-29, 33 and 34: the levels R1L1 and R1L2 and the Hall, played with the example's typed
+// Jobs 18-29, 33 and 34: the levels and the Hall, played with the example's typed
 // commands. In R1L2 the player starts at (0, 1, 1) facing +z, the white surface straight ahead.
 public class LevelTests
 {
@@ -142,7 +142,7 @@ public class LevelTests
         Assert.Null(Object.FindObjectOfType<PlayerBulletController>());
         Assert.Equal("3", Text("Ammo Text"));
 
-        PlayerFeatures.instance.SetFeaturesBasedOnRegion(LevelManager.Region.Region3);
+        Play("R1L3");
         Run("key Mouse0", "wait 0.5");
         Assert.Contains("sound: Waypoint Bounce", m_out.ToString());
         Assert.Equal("2", Text("Ammo Text"));
@@ -150,8 +150,8 @@ public class LevelTests
         Assert.Null(Object.FindObjectOfType<PlayerBulletController>());
         Assert.Equal("3", Text("Ammo Text"));
 
-        GameObject.Find("Left Wall").tag = "DWater";
-        Run("key Mouse0", "wait 0.5");
+        Player.transform.position = new Vector3(6f, 1f, 1f);
+        Run("axis Mouse Y -1", "wait 0.1", "axis Mouse Y 0", "key Mouse0", "wait 0.5");
         Assert.Equal("3", Text("Ammo Text"));
     }
 
@@ -215,14 +215,13 @@ public class LevelTests
     [Fact]
     public void GuidedWaypointFollowsTheAimThenControlsComeBack()
     {
-        Play("R1L2");
-        PlayerFeatures.instance.SetFeaturesBasedOnRegion(LevelManager.Region.Region4);
+        Play("R1L3");
         Run("hold Mouse1", "wait 0.1", "key Mouse0", "wait 0.1");
         Assert.False(Player.GetLaunchReadiness());
-        Run("axis Mouse X 1", "wait 0.02", "axis Mouse X 0", "wait 1.5");
+        Run("axis Mouse X -1", "wait 0.56", "axis Mouse X 0", "wait 1.5");
         PlayerBulletController waypoint = Object.FindObjectOfType<PlayerBulletController>();
         Assert.False(waypoint.isMoving);
-        Assert.InRange(waypoint.transform.position.x, 0.7f, 1.3f);
+        Assert.True(Near(waypoint.transform.position, new Vector3(-19.7f, 1.6f, 14.3f), 0.2f));
         Run("release Mouse1", "wait 0.04");
         Assert.True(Player.GetLaunchReadiness());
         Assert.True(Player.GetFireReadiness());
@@ -282,13 +281,13 @@ public class LevelTests
     [Fact]
     public void HallStreamsTheNextLevelAndLeavesWithThePlayer()
     {
-        Play("R1L1");
-        LevelManager.instance.StartLoadingNextLevel();
-        Run("wait 0.2");
+        Play("R1L2");
+        Run("axis Mouse Y -0.25", "wait 0.02", "axis Mouse Y 0", "key Mouse0", "wait 1", "key Q", "wait 0.2");
+        Assert.Contains("drone hit end node", m_out.ToString());
         Player.transform.position = new Vector3(17f, 1f, 28f);
         Run("hold W", "wait 1.5");
-        Assert.Null(GameObject.Find("R1L1"));
-        Assert.Equal("R1L2", LevelManager.instance.currentLevel);
+        Assert.Null(GameObject.Find("R1L2"));
+        Assert.Equal("R1L3", LevelManager.instance.currentLevel);
         Assert.True(Near(GameObject.Find("Hall Exit").transform.position, Vector3.zero));
         Assert.Equal(-1f, GameObject.Find("Hall Entrance Door").GetComponent<Animation>().playedSpeed);
         Assert.InRange(Player.transform.position.z, -6f, 0f);

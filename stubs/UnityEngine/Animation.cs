@@ -63,7 +63,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            m_parameters[name] = true;
             m_state = name;
             PlayBound(name);
         }
