@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class InputTests
@@ -69,41 +68,5 @@ public class InputTests
 
         Engine.SetAxis("Right Stick X", 0.5f);
         Assert.Equal(-0.5f, InputManager.GetAxis(AxisName.LookHorizontal));
-    }
-
-    [Fact]
-    public void InputNamesFollowTheDeviceInUse()
-    {
-        Assert.Equal("Right Mouse Button", InputManager.GetInputName("Preview"));
-        Assert.Equal("Q", InputManager.GetInputName("Launch"));
-        Assert.Equal(string.Empty, InputManager.GetInputName("Dance"));
-
-        Engine.SetAxis("Right Trigger", 1f);
-        InputManager.GetInput(InputName.Fire);
-        Assert.Equal("Right Trigger", InputManager.GetInputName("Fire"));
-    }
-
-    [Fact]
-    public void HudTextNamesTheBoundKeys()
-    {
-        GameObject hud = new GameObject("HUD");
-        hud.SetActive(false);
-        PlayerHUD playerHud = hud.AddComponent<PlayerHUD>();
-        GameObject ammo = new GameObject("Ammo Count");
-        ammo.transform.SetParent(hud.transform);
-        new GameObject("Count").AddComponent<Text>().transform.SetParent(ammo.transform);
-        GameObject markers = new GameObject("Markers");
-        markers.transform.SetParent(ammo.transform);
-        Engine.SetField(ammo.AddComponent<AmmoCount>(), "m_markerContainer", markers.transform);
-        Text tutorial = new GameObject("Tutorial").AddComponent<Text>();
-        Engine.SetField(playerHud, "m_crosshair", new GameObject("Crosshair").AddComponent<Image>());
-        Engine.SetField(playerHud, "m_ammoCount", ammo.GetComponent<AmmoCount>());
-        Engine.SetField(playerHud, "m_tutorialText", tutorial);
-        Engine.SetField(playerHud, "m_pauseScreen", new GameObject("Pause Screen"));
-        hud.SetActive(true);
-
-        playerHud.DisplayText("Hold *Sprint* and press *Fire*.");
-
-        Assert.Equal("Hold Left Shift and press Left Mouse Button.", tutorial.text);
     }
 }

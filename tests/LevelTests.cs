@@ -165,6 +165,7 @@ public class LevelTests
         Assert.Equal(new Color(1f, 0.55f, 0f), ammo.color);
         Run("wait 2.7");
         Assert.Equal("Press Q to launch Mari. Press E to retrieve used Waypoints.", Text("Tutorial Text"));
+        Assert.Equal("Left Shift", InputManager.GetInputName("Sprint"));
         Run("key E");
         Assert.Equal("1", ammo.text);
         Assert.Equal(string.Empty, Text("Tutorial Text"));

@@ -80,6 +80,8 @@ public class RestTests
     public void HudTextNamesTheControllerInputsWhileOneIsInUse()
     {
         Play("R1L3");
+        Assert.Equal("Right Mouse Button", InputManager.GetInputName("Preview"));
+        Assert.Equal(string.Empty, InputManager.GetInputName("Dance"));
         Run("axis Left Stick Y -1", "wait 0.3", "axis Left Stick Y 0", "wait 0.1");
         Assert.Equal("Hold Left Trigger to see where a Waypoint will go.", GameObject.Find("Tutorial Text").GetComponent<Text>().text);
     }

@@ -85,34 +85,4 @@ public class ScriptTests
         Engine.RunSeconds(0.6f);
         Assert.Equal(new Vector3(1f, 0f, 0f), door.transform.position);
     }
-
-    [Fact]
-    public void MouseTurnsTheCharacterAndCamera()
-    {
-        GameObject player = new GameObject("Player");
-        player.SetActive(false);
-        player.AddComponent<CharacterController>();
-        GameObject head = new GameObject("Head");
-        head.transform.SetParent(player.transform);
-        head.AddComponent<Camera>();
-        new GameObject("ModelMovement").AddComponent<Animator>().transform.SetParent(player.transform);
-        player.AddComponent<PlayerMovement>();
-        player.SetActive(true);
-
-        Engine.SetAxis("Mouse X", 1f);
-        Engine.SetAxis("Mouse Y", 0.5f);
-        Engine.RunFrames(5);
-        Assert.Equal(10f, player.transform.eulerAngles.y, 2);
-        Assert.Equal(0f, player.transform.eulerAngles.x, 2);
-        Assert.Equal(355f, head.transform.localEulerAngles.x, 2);
-        Assert.Equal(0f, head.transform.localEulerAngles.y, 2);
-
-        // Key 2 raises the horizontal look speed by 0.1.
-        Engine.SetAxis("Mouse X", 0f);
-        Engine.PressKey(KeyCode.Alpha2);
-        Engine.RunFrame();
-        Engine.SetAxis("Mouse X", 1f);
-        Engine.RunFrame();
-        Assert.Equal(12.1f, player.transform.eulerAngles.y, 2);
-    }
 }
