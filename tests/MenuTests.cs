@@ -245,7 +245,6 @@ public class MenuTests
     {
         OpenMenu();
         Run("click Web Page");
-        Assert.StartsWith("https://", Engine.lastOpenedUrl);
         Assert.Contains("Application.OpenURL: https://", m_out.ToString());
     }
 

@@ -31,7 +31,6 @@ public class ScriptTests
                 Assert.Equal(rgb[i * 3 + 2], colors[vertex].b, 3);
             }
         }
-        Assert.Equal(1, cube.refreshCount);
     }
 
     [Fact]

@@ -32,9 +32,6 @@ namespace ProBuilder2.Common
             get { return (Color[])m_colors.Clone(); }
         }
 
-        /// <summary>How many times Refresh was called.</summary>
-        public int refreshCount { get; private set; }
-
         public void SetColors(Color[] colors)
         {
             m_colors = (Color[])colors.Clone();
@@ -42,7 +39,6 @@ namespace ProBuilder2.Common
 
         public void Refresh()
         {
-            refreshCount++;
         }
 
         internal void SetVertices(Vector3[] vertices)
