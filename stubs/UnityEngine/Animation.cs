@@ -124,7 +124,6 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        public string name;
         public AnimationClip clip;
         public float speed = 1f;
 
@@ -148,7 +147,6 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             AnimationState state = new AnimationState();
-            state.name = newName;
             state.clip = clip;
             m_states.Add(state);
         }

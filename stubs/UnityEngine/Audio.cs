@@ -92,11 +92,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
             if (clip == null)
             {
                 Debug.LogWarning("PlayOneShot was called with a null AudioClip.");

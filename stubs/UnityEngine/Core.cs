@@ -46,7 +46,6 @@ namespace UnityEngine
         public static float fixedDeltaTime
         {
             get { return s_fixedDeltaTime; }
-            set { s_fixedDeltaTime = value; }
         }
 
         public static float timeScale
@@ -227,7 +226,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
@@ -354,11 +352,10 @@ namespace UnityEngine
             Reset();
         }
 
-        /// <summary>The modes the monitor offers; the host may set them.</summary>
+        /// <summary>The modes the monitor offers.</summary>
         public static Resolution[] resolutions
         {
             get { return (Resolution[])s_resolutions.Clone(); }
-            set { s_resolutions = value; }
         }
 
         public static Resolution currentResolution
@@ -405,8 +402,7 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None = 0,
-        Locked = 1,
-        Confined = 2
+        Locked = 1
     }
 
     public static class Cursor
@@ -418,8 +414,6 @@ namespace UnityEngine
 
     public enum FogMode
     {
-        Linear = 1,
-        Exponential = 2,
         ExponentialSquared = 3
     }
 

@@ -697,9 +697,7 @@ namespace UnityEngine
     {
         public const float PI = (float)System.Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float Epsilon = float.Epsilon;
         public const float Deg2Rad = PI * 2f / 360f;
-        public const float Rad2Deg = 1f / Deg2Rad;
 
         public static float Abs(float f)
         {
@@ -755,11 +753,6 @@ namespace UnityEngine
         public static float Sqrt(float f)
         {
             return (float)System.Math.Sqrt(f);
-        }
-
-        public static float Acos(float f)
-        {
-            return (float)System.Math.Acos(f);
         }
 
         public static float Pow(float f, float p)
@@ -845,31 +838,21 @@ namespace UnityEngine
         public Vector3 size
         {
             get { return m_Extents * 2f; }
-            set { m_Extents = value * 0.5f; }
         }
 
         public Vector3 extents
         {
             get { return m_Extents; }
-            set { m_Extents = value; }
         }
 
         public Vector3 min
         {
             get { return m_Center - m_Extents; }
-            set { SetMinMax(value, max); }
         }
 
         public Vector3 max
         {
             get { return m_Center + m_Extents; }
-            set { SetMinMax(min, value); }
-        }
-
-        private void SetMinMax(Vector3 newMin, Vector3 newMax)
-        {
-            m_Extents = (newMax - newMin) * 0.5f;
-            m_Center = newMin + m_Extents;
         }
 
         public bool Contains(Vector3 point)

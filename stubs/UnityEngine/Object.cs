@@ -145,13 +145,11 @@ namespace UnityEngine
         public override string name
         {
             get { return m_gameObject.name; }
-            set { m_gameObject.name = value; }
         }
 
         public string tag
         {
             get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -410,15 +408,10 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> found = new List<T>();
             foreach (GameObject go in World.Hierarchy(this))
             {
-                if (includeInactive || go.activeInHierarchy || go.m_isAsset)
+                if (go.activeInHierarchy || go.m_isAsset)
                 {
                     found.AddRange(go.GetComponents<T>());
                 }
@@ -447,11 +440,6 @@ namespace UnityEngine
             World.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            World.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             World.SendMessage(this, methodName, null, false, options);
@@ -459,20 +447,10 @@ namespace UnityEngine
 
         public void SendMessageUpwards(string methodName)
         {
-            SendMessageUpwards(methodName, null, false);
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            SendMessageUpwards(methodName, value, true);
-        }
-
-        private void SendMessageUpwards(string methodName, object value, bool hasValue)
-        {
             bool received = false;
             for (Transform t = m_transform; t != null; t = t.m_parent)
             {
-                received |= World.SendMessage(t.m_gameObject, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
+                received |= World.SendMessage(t.m_gameObject, methodName, null, false, SendMessageOptions.DontRequireReceiver);
             }
             if (!received)
             {
@@ -506,28 +484,20 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip)
         {
-            this.tooltip = tooltip;
         }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-        public Type m_Type1;
         public RequireComponent(Type requiredComponent)
         {
-            m_Type0 = requiredComponent;
         }
 
         public RequireComponent(Type requiredComponent, Type requiredComponent2)
         {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 }

@@ -47,7 +47,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
         private Texture m_mainTexture;
 
         public Material(string name)
@@ -58,13 +57,11 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name;
-            m_colors = new Dictionary<string, Color>(source.m_colors);
             m_mainTexture = source.m_mainTexture;
         }
 
         public Color color
         {
-            get { return GetColor("_Color"); }
             set { SetColor("_Color", value); }
         }
 
@@ -76,13 +73,6 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color color)
         {
-            m_colors[propertyName] = color;
-        }
-
-        public Color GetColor(string propertyName)
-        {
-            Color color;
-            return m_colors.TryGetValue(propertyName, out color) ? color : Color.white;
         }
     }
 
@@ -210,12 +200,9 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        private Camera m_worldCamera;
-
         public Camera worldCamera
         {
-            get { return m_worldCamera; }
-            set { m_worldCamera = value; }
+            set { }
         }
     }
 }

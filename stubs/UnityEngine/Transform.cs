@@ -31,7 +31,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
@@ -49,7 +48,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale

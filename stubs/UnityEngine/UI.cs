@@ -65,11 +65,6 @@ namespace UnityEngine.EventSystems
         void OnPointerEnter(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
-
     public class UIBehaviour : MonoBehaviour
     {
         protected virtual void Awake()
@@ -79,17 +74,9 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        private static GameObject s_selected;
-
         public static EventSystem current
         {
             get { return FindObjectOfType<EventSystem>(); }
-        }
-
-        public static GameObject selectedObject
-        {
-            get { return s_selected; }
-            internal set { s_selected = value; }
         }
     }
 
@@ -196,7 +183,6 @@ namespace UnityEngine.UI
 
         public virtual void Select()
         {
-            EventSystem.selectedObject = gameObject;
             OnSelect(new BaseEventData(EventSystem.current));
         }
 
@@ -209,7 +195,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent
         {
@@ -232,7 +218,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         private bool m_IsOn;
 

@@ -1,6 +1,6 @@
 // Stand-in for the Vectrosity line-drawing asset: a VectorLine keeps its name, points, colours,
-// material, texture, width and draw transform, and makes a GameObject of its name, holding a
-// VectorObject3D that points back at the line, as the asset does. Nothing is drawn.
+// material and draw transform, and makes a GameObject of its name, holding a VectorObject3D that
+// points back at the line, as the asset does. Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,20 +30,11 @@ namespace Vectrosity
         {
             this.name = name;
             m_points3 = points;
-            this.texture = texture;
-            lineWidth = width;
-            this.lineType = lineType;
             m_gameObject = new GameObject(name);
             m_gameObject.AddComponent<VectorObject3D>().vectorLine = this;
         }
 
-        public string name { get; set; }
-
-        public Texture texture { get; set; }
-
-        public float lineWidth { get; set; }
-
-        public LineType lineType { get; private set; }
+        public string name { get; }
 
         public Material material { get; set; }
 
