@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour,
 // MonoBehaviour, ScriptableObject and the attributes the scripts put on their classes and fields.
-// There is no native engine behind it; the lifecycle and the frame are run by World (Engine.cs).
+// There is no native engine behind it; the lifecycle and the frame are run by World (World.cs).
 using System;
 using System.Collections;
 using System.Collections.Generic;
