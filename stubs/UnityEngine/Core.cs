@@ -366,7 +366,6 @@ namespace UnityEngine
         public static bool fullScreen
         {
             get { return s_fullScreen; }
-            set { s_fullScreen = value; }
         }
 
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)

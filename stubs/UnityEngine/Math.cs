@@ -318,68 +318,6 @@ namespace UnityEngine
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double qx = x;
-                double qy = y;
-                double qz = z;
-                double qw = w;
-                double norm = qx * qx + qy * qy + qz * qz + qw * qw;
-                if (norm > 0.0)
-                {
-                    double inv = 1.0 / System.Math.Sqrt(norm);
-                    qx *= inv;
-                    qy *= inv;
-                    qz *= inv;
-                    qw *= inv;
-                }
-
-                // Rotation matrix entries (row, column) needed for the Y * X * Z decomposition.
-                double m00 = 1.0 - 2.0 * (qy * qy + qz * qz);
-                double m02 = 2.0 * (qx * qz + qw * qy);
-                double m10 = 2.0 * (qx * qy + qw * qz);
-                double m11 = 1.0 - 2.0 * (qx * qx + qz * qz);
-                double m12 = 2.0 * (qy * qz - qw * qx);
-                double m20 = 2.0 * (qx * qz - qw * qy);
-                double m22 = 1.0 - 2.0 * (qx * qx + qy * qy);
-
-                double cosX = System.Math.Sqrt(m10 * m10 + m11 * m11);
-                double ax = System.Math.Atan2(-m12, cosX);
-                double ay;
-                double az;
-                if (cosX > 1e-6)
-                {
-                    ay = System.Math.Atan2(m02, m22);
-                    az = System.Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    // Gimbal lock: X is +/-90 degrees, so fold the whole twist into Y.
-                    ay = System.Math.Atan2(-m20, m00);
-                    az = 0.0;
-                }
-                return new Vector3(WrapDegrees(ax), WrapDegrees(ay), WrapDegrees(az));
-            }
-        }
-
-        private static float WrapDegrees(double radians)
-        {
-            double degrees = radians * (180.0 / System.Math.PI);
-            degrees %= 360.0;
-            if (degrees < 0.0)
-            {
-                degrees += 360.0;
-            }
-            float result = (float)degrees;
-            if (result >= 360f)
-            {
-                result -= 360f;
-            }
-            return result;
-        }
-
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);

@@ -8,9 +8,7 @@ namespace Vectrosity
 {
     public enum LineType
     {
-        Continuous = 0,
-        Discrete = 1,
-        Points = 2
+        Continuous = 0
     }
 
     /// <summary>The component on a line's GameObject that holds the line.</summary>
