@@ -313,11 +313,6 @@ namespace UnityEngine
                 (float)(yxW * cz - yxZ * sz));
         }
 
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
-        }
-
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
