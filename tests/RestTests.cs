@@ -127,6 +127,9 @@ public class RestTests
     public void ZonesAndThePlayerSetOffTheLevelsObjects()
     {
         Play("R1L1");
+        Run("hold W", "wait 0.5", "release W", "wait 1.2");
+        Assert.Contains("sound: Chime", m_out.ToString());
+        Assert.Null(GameObject.Find("Chime"));
         Dock(0);
         Assert.True(Find("Shutter").GetComponent<Animation>().isPlaying);
         Run("wait 0.1");
@@ -153,6 +156,13 @@ public class RestTests
         Assert.Equal(4.5f, Find("Door").position.y, 2);
         Run("wait 1", "release W", "wait 0.6");
         Assert.Equal(1.5f, Find("Door").position.y, 2);
+
+        // The lift rises when stepped on and carries the player up.
+        Play("R1L3");
+        Run("hold D", "wait 2.3", "release D", "hold W", "wait 0.35", "release W", "wait 3.5");
+        Assert.Equal(2.75f, Find("Lift").position.y, 2);
+        Assert.Same(Find("Lift Top"), Player.transform.parent);
+        Assert.Equal(4f, Player.transform.position.y, 1);
 
         // The switch starts the moving platform; the elevator goes up each time it is entered.
         Play("R1L3");
