@@ -324,8 +324,8 @@ namespace Example
             Animator animator = component as Animator;
             if (animator != null)
             {
-                IEnumerable<string> on = ((Dictionary<string, object>)Engine.GetField(animator, "m_parameters")).Where(parameter => true.Equals(parameter.Value)).Select(parameter => parameter.Key);
-                return (animator.currentState.Length > 0 ? " state=" + animator.currentState : string.Empty) + (on.Any() ? " on=" + string.Join(",", on) : string.Empty);
+                List<string> on = ((Dictionary<string, object>)Engine.GetField(animator, "m_parameters")).Where(parameter => true.Equals(parameter.Value)).Select(parameter => parameter.Key).ToList();
+                return (animator.currentState.Length > 0 ? " state=" + animator.currentState : string.Empty) + (on.Count > 0 ? " on=" + string.Join(",", on) : string.Empty);
             }
             Light light = component as Light;
             if (light != null)
