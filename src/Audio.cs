@@ -62,7 +62,7 @@ public class Audio : MonoBehaviour
 
     public static void StopMusic(float fadeTime = 0.0f)
     {        
-        s_instance.StartCoroutine(s_instance.MusicFadeOut(fadeTime));
+        s_instance.StartCoroutine("MusicFadeOut", fadeTime);
     }
 
     public static void PlaySound(AudioClip clip)

@@ -283,7 +283,10 @@ public class DroneController : MonoBehaviour
 
     void OnCollisionEnter(Collision other)
     {
-        StartCoroutine(HandleWallCollision());
+        if (m_isMoving)
+        {
+            StartCoroutine(HandleWallCollision());
+        }
     }
 
     IEnumerator HandleWallCollision()

@@ -57,7 +57,7 @@ public class DroneLauncher : MonoBehaviour
         // This check also covers docking, so a direct call cannot restart a busy drone.
         if (!m_overlord.drone.isMoving && !m_overlord.drone.isDocking)
         {
-            m_readyToLaunch = true;
+            m_readyToLaunch = false;
 			if (m_ammoCounter.isShowingHint)
             {
 				m_ammoCounter.HideHelpText();

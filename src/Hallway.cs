@@ -109,8 +109,9 @@ public class Hallway : MonoBehaviour
         {
             foreach (AnimationState state in m_entranceDoor)
             {
-                // A speed of -1 plays the clip backwards, which closes the door.
+                // A speed of -1 plays the clip backwards from its end, which closes the door.
                 state.speed = opening ? 1f : -1f;
+                state.time = opening ? 0f : state.length;
             }
             m_entranceDoor.Play();
         }
@@ -119,6 +120,7 @@ public class Hallway : MonoBehaviour
             foreach (AnimationState state in m_exitDoor)
             {
                 state.speed = opening ? 1f : -1f;
+                state.time = opening ? 0f : state.length;
             }
             m_exitDoor.Play();
         }

@@ -230,9 +230,9 @@ public class LevelManager : MonoBehaviour {
             }
 
             m_levelZones[i].AssignIndex(i);
-
-            UpdatePorts();
         }
+
+        UpdatePorts();
     }
 
     /// <summary>
@@ -341,6 +341,7 @@ public class LevelManager : MonoBehaviour {
             foreach (AnimationState state in anim)
             {
                 state.speed = opening ? 1.0f : -1.0f;
+                state.time = opening ? 0.0f : state.length;
             }
 
             anim.Play();
@@ -361,6 +362,7 @@ public class LevelManager : MonoBehaviour {
             foreach (AnimationState state in anim)
             {
                 state.speed = opening ? 1.0f : -1.0f;
+                state.time = opening ? 0.0f : state.length;
             }
 
             anim.Play();
@@ -468,7 +470,10 @@ public class LevelManager : MonoBehaviour {
 
     void OnDestroy()
     {
-        s_instance = null;
+        if (s_instance == this)
+        {
+            s_instance = null;
+        }
     }
 }
 

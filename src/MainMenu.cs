@@ -212,6 +212,7 @@ public class MainMenu : MonoBehaviour
     {
         Audio.PlaySound(m_menuAudio.menuSelect);
 
+        m_panel.credits.SetActive(false);
         m_panelUnderlay.SetActive(false);
         m_panel.gameObject.SetActive(false);
 

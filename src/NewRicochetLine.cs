@@ -201,6 +201,14 @@ public class NewRicochetLine : MonoBehaviour {
 						Debug.DrawLine(m_previewSegments[i - 1], initialHit.point, Color.blue);
 						m_previewSegments[i] = initialHit.point;
 					}
+					else
+					{
+						for(int j = i; j < m_previewSegments.Length; j++)
+						{
+							m_previewSegments[j] = m_previewSegments[i - 1];
+						}
+						break;
+					}
 				} 
 			}
 			else 

@@ -88,7 +88,7 @@ public class PlayerHUD : MonoBehaviour
             m_crosshair.enabled = true;
             m_tutorialText.enabled = true;
             GameManager.instance.SetCursorVisibility(false);
-            Audio.mixer.SetFloat("sfxVol", 0);
+            Audio.mixer.SetFloat("sfxVol", m_previousVolume);
         }
     }
 

@@ -207,7 +207,7 @@ public class PlayerMovement : MonoBehaviour
                 m_velocity = m_velocity.normalized * m_maxForwardVelocity * m_maxSpeedMultiplier;  //cap velocity if forward is the only movement key held and we're not in the air
             }
         }
-        else if (m_velocity.magnitude> m_maxDirectionalVelocity)
+        else if (m_velocity.magnitude> m_maxDirectionalVelocity * m_maxSpeedMultiplier)
         {
             m_velocity = m_velocity.normalized * m_maxDirectionalVelocity * m_maxSpeedMultiplier;  //cap velocity otherwise and we're not in the air
         }

@@ -105,6 +105,11 @@ public class PreviewMode : MonoBehaviour
                         //update the line
                         LevelManager.instance.currentLine.UpdatePreviewSegment(hit.point);
                     }
+                    else
+                    {
+                        m_firstLineEnabled = false;
+                        m_previewPoints[2] = Vector3.zero;
+                    }
                 }
                 else//if not ^
                 {

@@ -230,14 +230,17 @@ public class RicochetLine : MonoBehaviour
 	void EndPreview()
 	{
 		m_previewPoint = Vector3.zero;
-		m_segments[m_segments.Count-1].segmentColor = m_waypointLineColor;
+		if(m_segments.Count > 0)
+		{
+			m_segments[m_segments.Count-1].segmentColor = m_waypointLineColor;
+		}
 		UpdateLine();
 	}
 
 	//Updates the drone line by syncing it with all the points stored in the local array
 	public void UpdateLine()
 	{
-		int addSize = (m_previewPoint != Vector3.zero) ? 1 : 0;
+		int addSize = (m_previewPoint != Vector3.zero && m_segments.Count > 0) ? 1 : 0;
 
 		if(m_line.points3.Count != m_segments.Count+addSize)
 		{
@@ -259,7 +262,7 @@ public class RicochetLine : MonoBehaviour
 			}
 		}
 
-		if(m_previewPoint != Vector3.zero)
+		if(addSize > 0)
 		{
 			m_line.points3[m_line.points3.Count-1] = m_previewPoint;
 			newColors.Insert(newColors.Count, m_segments[m_segments.Count-1].segmentColor);

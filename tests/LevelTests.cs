@@ -65,6 +65,11 @@ public class LevelTests
         Assert.True(GameObject.Find("Tutorial Trigger 0").GetComponent<Collider>().enabled);
         Assert.Equal("R1L1", GameManager.currentProgression.currentLevel);
         Assert.True(File.Exists(Path.Combine(TestData.persistentDataPath, "PlayerData", "SaveData.mari")));
+
+        // A level streamed in over another replaces its manager.
+        Engine.Run(delegate { Application.LoadLevelAdditiveAsync("R1L2"); });
+        Run("wait 0.1");
+        Assert.Equal("R1L2", LevelManager.instance.name);
     }
 
     [Fact]
@@ -211,6 +216,12 @@ public class LevelTests
         Run("release Mouse1", "wait 0.04");
         Assert.False(preview.active);
         Assert.False(Player.anim.GetBool("HandRaised"));
+
+        // Returning the only waypoint as the preview ends.
+        Run("axis Mouse Y 1", "wait 0.2", "axis Mouse Y 0", "key Mouse0", "wait 0.4", "hold Mouse1", "wait 0.1",
+            "release Mouse1", "key E", "wait 0.1");
+        Assert.DoesNotContain("Exception", m_out.ToString());
+        Assert.Equal("3", Text("Ammo Text"));
     }
 
     [Fact]
@@ -232,6 +243,10 @@ public class LevelTests
     public void LaunchedDroneTakesItsWaypointsAndResetsWhenThePathEnds()
     {
         Play("R1L2");
+        // A waypoint fired into the idle drone at (-6, 1.6, 8) leaves it where it is.
+        Run("axis Mouse X -20.3", "wait 0.02", "axis Mouse X 0", "key Mouse0", "wait 0.5",
+            "axis Mouse X 20.3", "wait 0.02", "axis Mouse X 0");
+        Assert.DoesNotContain("Drone hit a wall!", m_out.ToString());
         Run("wait 30");
         Assert.Contains("sound: Drone Idle", m_out.ToString());
         DroneController drone = Player.drone;
@@ -240,6 +255,8 @@ public class LevelTests
         Assert.True(drone.isMoving);
         Run("wait 0.3");
         Assert.Contains("Drone hit a wall!", m_out.ToString());
+        Run("key Q", "wait 0.1");
+        Assert.DoesNotContain("No waypoints for the drone to follow!", m_out.ToString());
         Assert.Equal("3", Text("Ammo Text"));
         Run("wait 1");
         Assert.Equal(start, drone.transform.position);
@@ -291,6 +308,7 @@ public class LevelTests
         Assert.Equal("R1L3", LevelManager.instance.currentLevel);
         Assert.True(Near(GameObject.Find("Hall Exit").transform.position, Vector3.zero));
         Assert.Equal(-1f, GameObject.Find("Hall Entrance Door").GetComponent<Animation>().playedSpeed);
+        Assert.True(GameObject.Find("Hall Entrance Door").GetComponent<Animation>().isPlaying);
         Assert.InRange(Player.transform.position.z, -6f, 0f);
         Run("wait 1.5");
         Assert.Null(GameObject.Find("Hallway"));

@@ -44,6 +44,7 @@ public class RestTests
     public void PauseStopsTheGameAndItsButtonsResumeResetQuitAndExit()
     {
         Play("R1L3");
+        Audio.mixer.SetFloat("sfxVol", -12f);
         Run("key Escape", "wait 0.1");
         Assert.Equal(0f, Time.timeScale);
         Assert.False(Audio.music.isPlaying);
@@ -60,6 +61,8 @@ public class RestTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Audio.music.isPlaying);
         Assert.False(Cursor.visible);
+        Audio.mixer.GetFloat("sfxVol", out sfx);
+        Assert.Equal(-12f, sfx);
 
         Run("hold D", "wait 0.5", "release D", "key Escape", "click Reset", "wait 1");
         Assert.True(Near(Player.transform.position, new Vector3(0f, 1f, 1f)));

@@ -55,6 +55,14 @@ public class ScriptTests
         Audio.PlayMusic(theme, 707f);
         Assert.False(Audio.music.loop);
         Assert.True(Audio.music.isPlaying);
+
+        // Music played during a fade-out stops the fade-out.
+        Audio.StopMusic(1f);
+        Engine.RunSeconds(0.5f);
+        Audio.PlayMusic(theme);
+        Engine.RunSeconds(0.6f);
+        Assert.True(Audio.music.isPlaying);
+        Assert.Equal(0.7f, Audio.music.volume, 3);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's animation: the Animator keeps its parameters, and the host may
 // bind an AnimationClip to a parameter so that setting it plays the clip, sending each of its
-// AnimationEvents to the object by name at its time; the legacy Animation plays its clips by speed.
+// AnimationEvents to the object by name at its time; the legacy Animation plays its clips by speed
+// from their time.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -126,6 +127,9 @@ namespace UnityEngine
         public AnimationClip clip;
         public float speed = 1f;
 
+        /// <summary>The clip time that Play starts from; a clip plays once, after which it is back at 0.</summary>
+        public float time;
+
         public float length
         {
             get { return clip == null ? 0f : clip.length; }
@@ -137,6 +141,7 @@ namespace UnityEngine
         private List<AnimationState> m_states = new List<AnimationState>();
         private AnimationState m_playing;
         private float m_playStart;
+        private float m_playFrom;
 
         public AnimationClip clip
         {
@@ -158,6 +163,8 @@ namespace UnityEngine
             }
             m_playing = m_states[0];
             m_playStart = Time.time;
+            m_playFrom = m_playing.time;
+            m_playing.time = 0f;
             return true;
         }
 
@@ -169,7 +176,9 @@ namespace UnityEngine
                 {
                     return false;
                 }
-                return Time.time - m_playStart < m_playing.length / Mathf.Abs(m_playing.speed);
+                // Forwards the clip runs to its end, backwards to 0.
+                float left = m_playing.speed > 0f ? m_playing.length - m_playFrom : m_playFrom;
+                return Time.time - m_playStart < left / Mathf.Abs(m_playing.speed);
             }
         }
 

@@ -221,9 +221,9 @@ namespace UnityEngine
             return World.StartCoroutine(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            object routine = World.CallMethod(this, methodName, null, false);
+            object routine = World.CallMethod(this, methodName, value, value != null);
             IEnumerator enumerator = routine as IEnumerator;
             if (enumerator == null)
             {
