@@ -6,8 +6,8 @@ using Vectrosity;
 using Xunit;
 using static TestData;
 
-// Jobs 18-29, 33 and 34: the levels and the Hall, played with the example's typed
-// commands. In R1L2 the player starts at (0, 1, 1) facing +z, the white surface straight ahead.
+// The levels and the Hall, played with the example's typed commands. In R1L2 the player starts
+// at (0, 1, 1) facing +z, the white surface straight ahead.
 public class LevelTests
 {
     StringWriter m_out = new StringWriter();

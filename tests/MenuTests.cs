@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static TestData;
 
-// Jobs 1-17: the start, the main menu and its pages, run from the example's typed commands.
+// The start, the main menu and its pages, run from the example's typed commands.
 public class MenuTests
 {
     StringWriter m_out = new StringWriter();
@@ -22,7 +22,7 @@ public class MenuTests
         Run("wait 1", "key Space");
     }
 
-    // A level stands in empty: the levels are other jobs'.
+    // A level stands in empty: the levels are other tests'.
     static void Level(string name)
     {
         Engine.RegisterScene(name, delegate { });

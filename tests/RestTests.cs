@@ -5,8 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 using static TestData;
 
-// Jobs 30-33 (R1L3), 35-38, 40 and 42, played in the example's scenes with its typed commands. In
-// R1L3 the player starts at (0, 1, 1) facing +z (example/LevelObjects.cs places its objects).
+// The rest of the game (pause, R1L3 and the level objects, credits, the level list, the line
+// renderer line), played in the example's scenes with its typed commands. In R1L3 the player
+// starts at (0, 1, 1) facing +z (example/LevelObjects.cs places its objects).
 public class RestTests
 {
     StringWriter m_out = new StringWriter();
