@@ -51,9 +51,8 @@ public class AttractLoopTimer : MonoBehaviour
         GetComponent<MainMenu>().enabled = false;   // Disable the run-time functions of the main menu after the attract loop starts!
 
         // Turn on the video plane object...
-        GameObject video = Instantiate(m_videoObject);
-        m_movie = video;
-        MovieTexture movieTexture = (MovieTexture)video.GetComponent<Renderer>().material.mainTexture;
+        m_movie = Instantiate(m_videoObject);
+        MovieTexture movieTexture = (MovieTexture)m_movie.GetComponent<Renderer>().material.mainTexture;
         movieTexture.Play();
 
         Audio.PlayMusic(movieTexture.audioClip, 0.5f);

@@ -27,10 +27,10 @@ public class Audio : MonoBehaviour
         else
             Debug.LogError("AudioPlayer instance already declared!");
 
-        AudioSource[] temp = GetComponents<AudioSource>();
+        AudioSource[] sources = GetComponents<AudioSource>();
 
-        s_music = temp[0];
-        s_interfaceAudio = temp[1];        
+        s_music = sources[0];
+        s_interfaceAudio = sources[1];        
 
         s_mixer = s_music.outputAudioMixerGroup.audioMixer;        
     }

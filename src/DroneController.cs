@@ -256,7 +256,7 @@ public class DroneController : MonoBehaviour
 
         m_isDocking = true;
         m_isMoving = false;
-        m_waypointIndex = 0;
+        m_waypointIndex = m_waypointStartingIndex;
         m_trailRenderer.enabled = false;
 
         m_rigidbody.velocity = Vector3.zero;

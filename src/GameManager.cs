@@ -119,7 +119,7 @@ public class GameManager : MonoBehaviour
 
         // Setup new game progression
         currentProgression = new PlayerProgression();
-        currentProgression.currentPlayerAbilitySetting = 6;
+        currentProgression.currentPlayerAbilitySetting = (int)LevelManager.Region.allOff;
     }
 
     public void LoadPreviousGame()

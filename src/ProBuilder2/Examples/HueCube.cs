@@ -23,7 +23,7 @@ namespace ProBuilder2.Examples
 
 			// Hue i/len*360 stays below 360; with 8 groups the hues step by 45 degrees.
 			for(int i = 0; i < len; i++)
-				cols[i] = HSVtoRGB((float)i / (float)len * 360f, 1f, 1f);
+				cols[i] = HSVtoRGB((float)i / len * 360f, 1f, 1f);
 
 			Color[] col = pb.colors;
 
